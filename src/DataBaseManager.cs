@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using SimpleSQL;
+using UnityEngine;
+
+/// <summary>
+/// The appearance rates of one room, indexed by TypeOfCharacter value.
+/// </summary>
+public class CharacterFreqDatasheet
+{
+    public int roomID;
+    public List<float> characterFreqDataList;
+
+    public CharacterFreqDatasheet(int aRoomID, List<float> aCharacterFreqDataList)
+    {
+        roomID = aRoomID;
+        characterFreqDataList = aCharacterFreqDataList;
+    }
+}
+
+public class DataBaseManager : SingletonMonoBehaviour<DataBaseManager>
+{
+    public SimpleSQLManager dbManager;
+    private List<CharacterDatasheetClass> cDatasheetList;
+    private List<CharacterFreqDatasheet> characterFreqList;
+
+    void Start()
+    {
+        if (this != DataBaseManager.Instance)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
+        // Both caches are built once and reused. The accessors below also build them if called
+        // before Start.
+        if (cDatasheetList == null) cDatasheetList = dbManager.Query<CharacterDatasheetClass>("SELECT * FROM CharacterDataSheet");
+        if (characterFreqList == null) CreateCharacterFreqDatasheet();
+    }
+
+    void CreateCharacterFreqDatasheet()
+    {
+        if (cDatasheetList == null) cDatasheetList = dbManager.Query<CharacterDatasheetClass>("SELECT * FROM CharacterDataSheet");
+        if (characterFreqList != null) return;
+
+        characterFreqList = new List<CharacterFreqDatasheet>();
+        // Exactly the first 100 rows are used, so the table must hold at least 100 rows. Row
+        // order, not RoomID, decides the list index.
+        for(int i = 0; i < 100; i++)
+        {
+            CharacterDatasheetClass datasheet = cDatasheetList[i];
+            List<float> newList = new List<float>();
+
+            // 30 entries per room, one per TypeOfCharacter value 0–29. A value without a switch
+            // case gets 0.
+            for(int j = 0; j < 30; j++)
+            {
+                newList.Add(CharacterFrequency(datasheet, (TypeOfCharacter)j));
+            }
+            characterFreqList.Add(new CharacterFreqDatasheet(datasheet.RoomID, newList));
+        }
+    }
+
+    public CharacterFreqDatasheet CharacterFreqDatasheet(TypeOfRoom roomType)
+    {
+        if (cDatasheetList == null) cDatasheetList = dbManager.Query<CharacterDatasheetClass>("SELECT * FROM CharacterDataSheet");
+        if (characterFreqList == null) CreateCharacterFreqDatasheet();
+
+        // Looked up by the TypeOfRoom ordinal. This works only while the query's row order matches
+        // the enum order.
+        return characterFreqList[(int)roomType];
+    }
+
+    public List<TypeOfCharacter> CharacterListInRoom(TypeOfRoom roomType)
+    {
+        List<TypeOfCharacter> characterList = new List<TypeOfCharacter>();
+
+        CharacterFreqDatasheet characterFreqDatasheet = this.CharacterFreqDatasheet(roomType);
+        for (int i = 0; i < characterFreqDatasheet.characterFreqDataList.Count; i++)
+        {
+            float characterFreqData = characterFreqDatasheet.characterFreqDataList[i];
+            // A rate of 0 or below means the character does not appear in this room. The list
+            // index is cast back to the character.
+            if (characterFreqData > 0)
+            {
+                characterList.Add((TypeOfCharacter)i);
+            }
+        }
+
+        return characterList;
+    }
+
+    public float CharacterFrequency(CharacterDatasheetClass datasheet, TypeOfCharacter typeOfCharacter)
+    {
+        // The columns are stored as text. float.Parse uses the current culture and throws on empty
+        // or non-numeric cells.
+        switch (typeOfCharacter)
+        {
+            case TypeOfCharacter.Sayo:
+                return float.Parse(datasheet.Sayo);
+            case TypeOfCharacter.Imaken:
+                return float.Parse(datasheet.Imaken);
+            case TypeOfCharacter.Midare:
+                return float.Parse(datasheet.Midare);
+            case TypeOfCharacter.Yagen:
+                return float.Parse(datasheet.Yagen);
+            case TypeOfCharacter.Nakigitsune:
+                return float.Parse(datasheet.Nakigitsune);
+            case TypeOfCharacter.Horikawa:
+                return float.Parse(datasheet.Horikawa);
+            case TypeOfCharacter.Heshikiri:
+                return float.Parse(datasheet.Heshikiri);
+            case TypeOfCharacter.Mutsu:
+                return float.Parse(datasheet.Mutsu);
+            case TypeOfCharacter.Kasen:
+                return float.Parse(datasheet.Kasen);
+            case TypeOfCharacter.Okuri:
+                return float.Parse(datasheet.Okuri);
+            case TypeOfCharacter.Honebami:
+                return float.Parse(datasheet.Honebami);
+            case TypeOfCharacter.Namazu:
+                return float.Parse(datasheet.Namazu);
+            case TypeOfCharacter.Yamato:
+                return float.Parse(datasheet.Yamato);
+            case TypeOfCharacter.Souza:
+                return float.Parse(datasheet.Souza);
+            case TypeOfCharacter.Yamanba:
+                return float.Parse(datasheet.Yamanba);
+            case TypeOfCharacter.Syokudai:
+                return float.Parse(datasheet.Syokudai);
+            case TypeOfCharacter.Shishio:
+                return float.Parse(datasheet.Shishio);
+            case TypeOfCharacter.Iwa:
+                return float.Parse(datasheet.Iwa);
+            case TypeOfCharacter.Kosetsu:
+                return float.Parse(datasheet.Kosetsu);
+            case TypeOfCharacter.Kashu:
+                return float.Parse(datasheet.Kashu);
+            case TypeOfCharacter.Taro:
+                return float.Parse(datasheet.Taro);
+            case TypeOfCharacter.Ishikiri:
+                return float.Parse(datasheet.Ishikiri);
+            case TypeOfCharacter.Hotaru:
+                return float.Parse(datasheet.Hotaru);
+            case TypeOfCharacter.Ichigo:
+                return float.Parse(datasheet.Ichigo);
+            case TypeOfCharacter.Tanuki:
+                return float.Parse(datasheet.Tanuki);
+            case TypeOfCharacter.Uguisu:
+                return float.Parse(datasheet.Uguisu);
+            case TypeOfCharacter.Tsurumaru:
+                return float.Parse(datasheet.Tsurumaru);
+            case TypeOfCharacter.Mikazuki:
+                return float.Parse(datasheet.Mikazuki);
+            case TypeOfCharacter.Izumi:
+                return float.Parse(datasheet.Izumi);
+            case TypeOfCharacter.Kogitsune:
+                return float.Parse(datasheet.Kogitsune);
+            default:
+                return 0;
+        }
+    }
+}
