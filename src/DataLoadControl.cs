@@ -48,7 +48,7 @@ public class DataLoadControl : MonoBehaviour{
 
             UnityEngine.Debug.Log("onDidCompleteLoadAppStartDataHandler");
 
-            if(result == TypeOfOnlineCheckResult.None)
+            if(result == TypeOfOnlineCheckResult.Success)
             {
                 DidCompleteLoadDataType(TypeOfLoadData.AppStartData);
             }
@@ -76,7 +76,7 @@ public class DataLoadControl : MonoBehaviour{
 
             UnityEngine.Debug.Log("onDidSaveUserData");
 
-            if (result == TypeOfOnlineCheckResult.None)
+            if (result == TypeOfOnlineCheckResult.Success)
             {
                 DidCompleteLoadDataType(TypeOfLoadData.SaveUserData);
             }

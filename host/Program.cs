@@ -1,0 +1,100 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// The game's start: registers the scenes, loads "StartLoad" and plays frames on typed commands,
+/// one a line: wait SECONDS, tap NAME, click NAME [INDEX], type NAME TEXT, drag NAME DX DY,
+/// pause, resume, show, quit.
+/// </summary>
+public static class Program
+{
+	public const float FrameTime = 1f / 30f;
+
+	public static void Main()
+	{
+		Start();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+			if (!Command(line)) return;
+		Engine.Quit();
+	}
+
+	/// <summary>Registers the scenes and loads the first one, as the player does on launch.</summary>
+	public static void Start()
+	{
+		Engine.RegisterScene("StartLoad", Scenes.StartLoad);
+		Engine.RegisterScene("Top", Scenes.Top);
+		Engine.RegisterScene("Gacha", Scenes.Gacha);
+		Engine.LoadScene("StartLoad");
+		Engine.Step(FrameTime);
+	}
+
+	/// <summary>Runs one command; false after quit.</summary>
+	public static bool Command(string line)
+	{
+		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return true;
+		string scene = Engine.loadedScene;
+		try
+		{
+			switch (w[0])
+			{
+				case "wait": Engine.Wait(float.Parse(w[1], CultureInfo.InvariantCulture), FrameTime); break;
+				case "tap": Tap(Find(w[1], w.Length > 2 ? int.Parse(w[2]) : 0, go => go.GetComponent<Collider2D>() != null)); break;
+				case "click": EventSystem.Click(Find(w[1], w.Length > 2 ? int.Parse(w[2]) : 0, go => go.GetComponent<IPointerClickHandler>() != null)); Engine.Step(FrameTime); break;
+				case "type": Find(w[1], 0, go => go.GetComponent<InputField>() != null).GetComponent<InputField>().Type(string.Join(" ", w.Skip(2))); Engine.Step(FrameTime); break;
+				case "drag": EventSystem.Drag(Find(w[1], 0, go => true), new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture))); Engine.Step(FrameTime); break;
+				case "pause": Engine.Pause(true); break;
+				case "resume": Engine.Pause(false); Engine.Step(FrameTime); break;
+				case "show": Show(); break;
+				case "quit": Engine.Quit(); return false;
+				default: Console.WriteLine("? unknown command: " + w[0]); break;
+			}
+		}
+		catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+		{
+			Console.WriteLine("? " + e.Message);
+		}
+		if (Engine.loadedScene != scene) Console.WriteLine("[scene] " + Engine.loadedScene);
+		return true;
+	}
+
+	static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+
+	/// <summary>The active object with that name (or ending in that path) that fits; an index picks among equals.</summary>
+	static GameObject Find(string name, int index, Func<GameObject, bool> fits)
+	{
+		var found = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject)
+			.Where(go => (go.name == name || PathOf(go).EndsWith("/" + name)) && fits(go)).ToList();
+		if (index >= found.Count) throw new ArgumentException("nothing active called " + name + (index > 0 ? " #" + index : ""));
+		return found[index];
+	}
+
+	/// <summary>Touches the centre of the object for one frame.</summary>
+	static void Tap(GameObject go)
+	{
+		Input.Press(Camera.main.WorldToScreenPoint(go.transform.position));
+		Engine.Step(FrameTime);
+	}
+
+	static void Show()
+	{
+		Console.WriteLine("[show] scene " + Engine.loadedScene);
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>())
+		{
+			var text = t.GetComponent<Text>();
+			if (text != null && text.enabled && text.text.Trim().Length > 0 && t.GetComponentInParent<Button>() == null)
+				Console.WriteLine("  text   " + PathOf(t.gameObject) + ": " + text.text.Replace("\n", " / "));
+			var button = t.GetComponent<Button>();
+			if (button != null && button.enabled)
+			{
+				var label = t.GetComponentInChildren<Text>();
+				Console.WriteLine("  button " + PathOf(t.gameObject) + (label != null && label.text.Length > 0 ? " [" + label.text + "]" : "") + (button.interactable ? "" : " (off)"));
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for the GoogleMobileAds root namespace, which the game only imports.
+namespace GoogleMobileAds
+{
+	internal static class MobileAds
+	{
+	}
+}

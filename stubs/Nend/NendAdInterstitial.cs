@@ -1,0 +1,24 @@
+// Stand-in for nend's NendAdInterstitial: Load remembers the spot, Show prints what it would show.
+using UnityEngine;
+
+namespace NendUnityPlugin.AD
+{
+	public class NendAdInterstitial
+	{
+		public static readonly NendAdInterstitial Instance = new NendAdInterstitial();
+
+		string spotId;
+
+		public void Load(string apiKey, string spotId)
+		{
+			Debug.Log("nend interstitial: load " + apiKey + " " + spotId);
+			this.spotId = spotId;
+		}
+
+		public void Show()
+		{
+			Debug.Log(spotId == null ? "nend interstitial: no ad loaded" : "nend interstitial: show " + spotId);
+			spotId = null;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Every test starts on an empty engine at time 0 with its own save folder.</summary>
+static class Fresh
+{
+	public static string Start()
+	{
+		Engine.Reset();
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
+		Directory.CreateDirectory(dir);
+		Application.persistentDataPath = dir;
+		return dir;
+	}
+}
