@@ -45,9 +45,16 @@ public static class Program
 			{
 				case "wait": Engine.Wait(float.Parse(w[1], CultureInfo.InvariantCulture), FrameTime); break;
 				case "tap": Tap(Find(w[1], w.Length > 2 ? int.Parse(w[2]) : 0, go => go.GetComponent<Collider2D>() != null)); break;
-				case "click": EventSystem.Click(Find(w[1], w.Length > 2 ? int.Parse(w[2]) : 0, go => go.GetComponent<IPointerClickHandler>() != null)); Engine.Step(FrameTime); break;
-				case "type": Find(w[1], 0, go => go.GetComponent<InputField>() != null).GetComponent<InputField>().Type(string.Join(" ", w.Skip(2))); Engine.Step(FrameTime); break;
-				case "drag": EventSystem.Drag(Find(w[1], 0, go => true), new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture))); Engine.Step(FrameTime); break;
+				case "click":
+					GameObject button = Find(w[1], w.Length > 2 ? int.Parse(w[2]) : 0, go => go.GetComponent<IPointerClickHandler>() != null);
+					Engine.Run(() => EventSystem.Click(button)); Engine.Step(FrameTime); break;
+				case "type":
+					InputField field = Find(w[1], 0, go => go.GetComponent<InputField>() != null).GetComponent<InputField>();
+					Engine.Run(() => field.Type(string.Join(" ", w.Skip(2)))); Engine.Step(FrameTime); break;
+				case "drag":
+					GameObject target = Find(w[1], 0, go => true);
+					var delta = new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture));
+					Engine.Run(() => EventSystem.Drag(target, delta)); Engine.Step(FrameTime); break;
 				case "pause": Engine.Pause(true); break;
 				case "resume": Engine.Pause(false); Engine.Step(FrameTime); break;
 				case "show": Show(); break;

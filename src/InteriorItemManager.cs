@@ -662,7 +662,7 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 					for(int i = 0; i < spot1ItemList.Count; i++) {
 						InteriorItemData itemData1 = spot1ItemList[i];
 						
-						for(int k = 1; k < spot2ItemList.Count; k++) {
+						for(int k = 0; k < spot2ItemList.Count; k++) {
 							InteriorItemData itemData2 = spot2ItemList[k];
 							
 							if (itemData1.itemType != typeItem && 
