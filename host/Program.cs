@@ -72,11 +72,11 @@ public static class Program
 
 	static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
-	/// <summary>The active object with that name (or ending in that path) that fits; an index picks among equals.</summary>
+	/// <summary>The active object with that name (a clone's too, or ending in that path) that fits; an index picks among equals.</summary>
 	static GameObject Find(string name, int index, Func<GameObject, bool> fits)
 	{
 		var found = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject)
-			.Where(go => (go.name == name || PathOf(go).EndsWith("/" + name)) && fits(go)).ToList();
+			.Where(go => (go.name == name || go.name == name + "(Clone)" || PathOf(go).EndsWith("/" + name)) && fits(go)).ToList();
 		if (index >= found.Count) throw new ArgumentException("nothing active called " + name + (index > 0 ? " #" + index : ""));
 		return found[index];
 	}
@@ -91,11 +91,15 @@ public static class Program
 	static void Show()
 	{
 		Console.WriteLine("[show] scene " + Engine.loadedScene);
+		var tappable = new System.Collections.Generic.List<string>();
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>())
 		{
 			var text = t.GetComponent<Text>();
 			if (text != null && text.enabled && text.text.Trim().Length > 0 && t.GetComponentInParent<Button>() == null)
 				Console.WriteLine("  text   " + PathOf(t.gameObject) + ": " + text.text.Replace("\n", " / "));
+			var collider = t.GetComponent<Collider2D>();
+			if (collider != null && collider.enabled)
+				tappable.Add(PathOf(t.gameObject));
 			var button = t.GetComponent<Button>();
 			if (button != null && button.enabled)
 			{
@@ -103,5 +107,7 @@ public static class Program
 				Console.WriteLine("  button " + PathOf(t.gameObject) + (label != null && label.text.Length > 0 ? " [" + label.text + "]" : "") + (button.interactable ? "" : " (off)"));
 			}
 		}
+		foreach (var group in tappable.GroupBy(p => p))
+			Console.WriteLine("  object " + group.Key + (group.Count() > 1 ? " x" + group.Count() : ""));
 	}
 }
