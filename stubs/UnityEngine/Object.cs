@@ -124,6 +124,7 @@ namespace UnityEngine
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
+		public static GameObject FindWithTag(string tag) => Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
 		public static GameObject Find(string path)
 		{
 			foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null && g.activeInHierarchy))
@@ -136,8 +137,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -185,10 +184,8 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Engine.CancelInvokes(this, null);
 		public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
-		public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName, 0).Invoke(this, null));
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
 		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
 		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
@@ -216,7 +213,6 @@ namespace UnityEngine
 		/// <summary>When false, Debug.Log lines are not printed (errors still are).</summary>
 		public static bool printLogs = Environment.GetEnvironmentVariable("GAME_DEBUG_LOG") == "1";
 		public static void Log(object message) { if (printLogs) Console.WriteLine("[log] " + message); }
-		public static void LogWarning(object message) => Log(message);
 		public static void LogError(object message) => Console.Error.WriteLine("[error] " + message);
 		public static void LogException(Exception e) => Console.Error.WriteLine("[exception] " + e);
 	}

@@ -23,7 +23,6 @@ namespace UnityEngine
 		/// <summary>Setting GAME_DATA_DIR names the folder; else a folder "save" under the working folder.</summary>
 		public static string persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.GetFullPath("save");
 		public static readonly List<string> openedURLs = new List<string>();
-		public static string loadedLevelName => Engine.loadedScene;
 		public static void LoadLevel(string name) => Engine.RequestScene(name);
 		public static void OpenURL(string url) { openedURLs.Add(url); Console.WriteLine("[open url] " + url); }
 	}
@@ -38,7 +37,6 @@ namespace UnityEngine
 	{
 		public Vector2 position;
 		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	public static partial class Input
@@ -51,7 +49,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int i) => current[i];
 		public static bool GetMouseButton(int button) => button == 0 && mouseDown;
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-		public static bool GetMouseButtonUp(int button) => false;
 
 		/// <summary>The host presses a finger (and the mouse) at a screen point for the next frame.</summary>
 		public static void Press(Vector2 screen)
@@ -130,11 +127,6 @@ namespace UnityEngine
 		public int sortingOrder;
 		public bool enabled = true;
 	}
-	public partial class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-	}
 	public partial class ParticleSystem : Component
 	{
 		/// <summary>Seconds the particles live after the system starts (on creation, or Play).</summary>
@@ -188,8 +180,8 @@ namespace UnityEngine
 	public partial class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public float volume = 1f;
+		public bool loop, playOnAwake;
 		[NonSerialized] bool playing;
 		/// <summary>How many one-shot sounds were played, and the last one.</summary>
 		[NonSerialized] public int oneShotCount;

@@ -18,7 +18,6 @@ namespace UnityEngine.Events
 		[NonSerialized] protected List<Delegate> listeners = new List<Delegate>();
 		internal List<(Object target, string method)> persistent = new List<(Object, string)>();
 		public void AddPersistentListener(Object target, string method) => persistent.Add((target, method));
-		public void RemoveAllListeners() => listeners.Clear();
 		protected void InvokeAll(object arg)
 		{
 			foreach (var (target, method) in persistent.ToList())
@@ -40,13 +39,11 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction a) => listeners.Add(a);
-		public void RemoveListener(UnityAction a) => listeners.Remove(a);
 		public void Invoke() => InvokeAll(null);
 	}
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-		public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
 		public void Invoke(T0 v) => InvokeAll(v);
 	}
 }
@@ -66,7 +63,7 @@ namespace UnityEngine.EventSystems
 	}
 	public class PointerEventData : BaseEventData
 	{
-		public Vector2 position, delta, pressPosition;
+		public Vector2 position, delta;
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
 	public interface IEventSystemHandler { }
@@ -78,8 +75,8 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		public static EventSystem current => (EventSystem)FindObjectOfType(typeof(EventSystem));
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject go, BaseEventData data) => currentSelectedGameObject = go;
+		GameObject selected;
+		public void SetSelectedGameObject(GameObject go, BaseEventData data) => selected = go;
 
 		/// <summary>The host's finger drag on an object: begin, one drag of the whole delta, end.</summary>
 		public static void Drag(GameObject go, Vector2 delta)
@@ -114,8 +111,6 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
-		public bool preserveAspect;
 		public override void SetNativeSize()
 		{
 			if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -124,13 +119,11 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 	}
 	public class Button : Selectable, IPointerClickHandler
 	{
@@ -159,16 +152,13 @@ namespace UnityEngine.UI
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		public SubmitEvent onEndEdit = new SubmitEvent();
 		public Text textComponent;
-		public int characterLimit;
 		[NonSerialized] bool focused;
-		public bool isFocused => focused;
 		public string text
 		{
 			get => m_Text;
 			set
 			{
 				string v = value ?? "";
-				if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
 				if (v == m_Text) return;
 				m_Text = v;
 				if (textComponent != null) textComponent.text = v;
@@ -218,16 +208,14 @@ namespace UnityEngine.UI
 	public class CanvasScaler : UIBehaviour
 	{
 		public Vector2 referenceResolution = new Vector2(800, 600);
-		public float matchWidthOrHeight;
 	}
 	public class GridLayoutGroup : UIBehaviour
 	{
 		public Vector2 cellSize = new Vector2(100, 100), spacing;
-		public int constraintCount = 2;
 	}
 	public class LayoutElement : UIBehaviour
 	{
-		public float preferredHeight = -1, preferredWidth = -1, minHeight = -1, flexibleHeight = -1;
+		public float preferredHeight = -1;
 	}
 }
 
@@ -236,6 +224,6 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
+		public bool interactable = true;
 	}
 }
