@@ -11,7 +11,7 @@ namespace ChartboostSDK
 
 		public static void cacheInterstitial(CBLocation location)
 		{
-			Debug.Log("Chartboost: cache interstitial at " + location);
+			System.Console.WriteLine("[ad] Chartboost: cache interstitial at " + location);
 			cached.Add(location);
 		}
 
@@ -22,7 +22,7 @@ namespace ChartboostSDK
 
 		public static void showInterstitial(CBLocation location)
 		{
-			Debug.Log(cached.Remove(location) ? "Chartboost: show interstitial at " + location : "Chartboost: no interstitial at " + location);
+			System.Console.WriteLine("[ad] " + (cached.Remove(location) ? "Chartboost: show interstitial at " + location : "Chartboost: no interstitial at " + location));
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace NendUnityPlugin.AD
 
 		public void Hide()
 		{
-			Debug.Log("nend banner: hide");
+			System.Console.WriteLine("[ad] nend banner: hide");
 		}
 	}
 }

@@ -11,13 +11,13 @@ namespace NendUnityPlugin.AD
 
 		public void Load(string apiKey, string spotId)
 		{
-			Debug.Log("nend interstitial: load " + apiKey + " " + spotId);
+			System.Console.WriteLine("[ad] nend interstitial: load " + apiKey + " " + spotId);
 			this.spotId = spotId;
 		}
 
 		public void Show()
 		{
-			Debug.Log(spotId == null ? "nend interstitial: no ad loaded" : "nend interstitial: show " + spotId);
+			System.Console.WriteLine("[ad] " + (spotId == null ? "nend interstitial: no ad loaded" : "nend interstitial: show " + spotId));
 			spotId = null;
 		}
 	}

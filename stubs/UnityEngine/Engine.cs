@@ -249,6 +249,7 @@ namespace UnityEngine
 			if (!more || co.stopped) { co.done = true; return; }
 			object y = co.routine.Current;
 			co.waitFor = y is WaitForSeconds w ? Time.time + w.seconds : y;
+			co.frame = Time.frameCount;
 		}
 		static void RunCoroutines(bool endOfFrame)
 		{
@@ -258,7 +259,7 @@ namespace UnityEngine
 				if (co.stopped || co.owner.destroyed) { co.done = true; continue; }
 				object w = co.waitFor;
 				bool ready = endOfFrame ? w is WaitForEndOfFrame
-					: w == null || w is float at && at <= Time.time + 1e-5f || w is Coroutine inner && inner.done || w is WWW www && www.isDone;
+					: w == null && co.frame < Time.frameCount || w is float at && at <= Time.time + 1e-5f || w is Coroutine inner && inner.done || w is WWW www && www.isDone;
 				if (ready) Advance(co);
 			}
 			coroutines.RemoveAll(c => c.done);

@@ -199,6 +199,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal string methodName;
 		internal bool stopped, done;
+		internal int frame;
 		internal object waitFor;
 	}
 	public sealed partial class WaitForSeconds : YieldInstruction
