@@ -88,6 +88,9 @@ public static class Program
 		Engine.Step(FrameTime);
 	}
 
+	/// <summary>The text as the player reads it: rich-text tags drawn, lines joined.</summary>
+	static string Plain(string text) => System.Text.RegularExpressions.Regex.Replace(text, "<[^>]+>", "").Replace("\n", " / ");
+
 	static void Show()
 	{
 		Console.WriteLine("[show] scene " + Engine.loadedScene);
@@ -96,7 +99,7 @@ public static class Program
 		{
 			var text = t.GetComponent<Text>();
 			if (text != null && text.enabled && text.text.Trim().Length > 0 && t.GetComponentInParent<Button>() == null)
-				Console.WriteLine("  text   " + PathOf(t.gameObject) + ": " + text.text.Replace("\n", " / "));
+				Console.WriteLine("  text   " + PathOf(t.gameObject) + ": " + Plain(text.text));
 			var collider = t.GetComponent<Collider2D>();
 			if (collider != null && collider.enabled)
 				tappable.Add(PathOf(t.gameObject));
@@ -104,7 +107,7 @@ public static class Program
 			if (button != null && button.enabled)
 			{
 				var label = t.GetComponentInChildren<Text>();
-				Console.WriteLine("  button " + PathOf(t.gameObject) + (label != null && label.text.Length > 0 ? " [" + label.text + "]" : "") + (button.interactable ? "" : " (off)"));
+				Console.WriteLine("  button " + PathOf(t.gameObject) + (label != null && label.text.Length > 0 ? " [" + Plain(label.text) + "]" : "") + (button.interactable ? "" : " (off)"));
 			}
 		}
 		foreach (var group in tappable.GroupBy(p => p))
