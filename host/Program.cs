@@ -38,7 +38,7 @@ public static class Program
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
-		string scene = Engine.loadedScene;
+		int loads = Engine.sceneLoads;
 		try
 		{
 			switch (w[0])
@@ -66,7 +66,7 @@ public static class Program
 		{
 			Console.WriteLine("? " + e.Message);
 		}
-		if (Engine.loadedScene != scene) Console.WriteLine("[scene] " + Engine.loadedScene);
+		if (Engine.sceneLoads != loads) Console.WriteLine("[scene] " + Engine.loadedScene);
 		return true;
 	}
 

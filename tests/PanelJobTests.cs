@@ -36,16 +36,14 @@ public class PanelJobTests : IDisposable
 			item.getCount = item.itemSpot == TypeOfInteriorSpot.Kakejiku ? 2 : 1;
 	}
 
-	/// <summary>What the program logs (Debug.Log included) while the lines are played.</summary>
+	/// <summary>What the program prints while the lines are played.</summary>
 	static string Logged(params string[] lines)
 	{
 		TextWriter console = Console.Out;
-		bool print = Debug.printLogs;
 		var log = new StringWriter();
 		Console.SetOut(log);
-		Debug.printLogs = true;
 		try { Play(lines); }
-		finally { Console.SetOut(console); Debug.printLogs = print; }
+		finally { Console.SetOut(console); }
 		return log.ToString();
 	}
 

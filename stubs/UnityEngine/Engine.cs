@@ -21,6 +21,8 @@ namespace UnityEngine
 		static int loading;
 		static string pendingScene;
 		public static string loadedScene { get; private set; }
+		/// <summary>How many scenes have been loaded (a reload of the same scene counts too).</summary>
+		public static int sceneLoads { get; private set; }
 		/// <summary>Exceptions thrown by the game's scripts, printed and kept here.</summary>
 		public static readonly List<Exception> errors = new List<Exception>();
 
@@ -39,7 +41,9 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(name, out Action build)) { Debug.LogError("Scene not registered: " + name); return; }
 			foreach (GameObject go in AllObjects().Where(g => g.transform.parent == null && !g.keepOnLoad)) DestroyNow(go);
 			loadedScene = name;
+			sceneLoads++;
 			Build(build);
+			RunDestroys();
 		}
 
 		/// <summary>Builds objects without messages, then wakes every active object that is new.</summary>
@@ -86,9 +90,14 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in Live().ToList()) if (mb.isActiveAndEnabled && mb.started && !mb.destroyed) CallMessage(mb, "LateUpdate", null, false);
 				RunCoroutines(true);
 				Input.EndFrame();
-				foreach (var d in destroys.Where(d => d.at <= Time.time).ToList()) { destroys.Remove(d); if (!d.obj.destroyed) DestroyNow(d.obj); }
+				RunDestroys();
 			});
 			Run(ProcessPendingScene);
+		}
+
+		static void RunDestroys()
+		{
+			foreach (var d in destroys.Where(d => d.at <= Time.time).ToList()) { destroys.Remove(d); if (!d.obj.destroyed) DestroyNow(d.obj); }
 		}
 
 		/// <summary>Steps frames of dt until the given simulated seconds have passed.</summary>
