@@ -34,7 +34,10 @@ public class PanelsTests
 		Assert.Equal(1, GrossPlayDataManager.Instance.CGrossPlayData.gTweetCount);
 		Assert.True(DailyDataManager.Instance.CDailyData.ninmuList.Single(n => n.typeOfNinmu == TypeOfNinmu.ShareTwitter).didComplete);
 		var rows = await ParseObject.GetQuery("DidTweetClass").FindAsync();
-		Assert.Equal("今日もぽんぽん", rows.Single()["CharacterChatText"]);
+		ParseObject row = Assert.Single(rows);
+		Assert.Equal("今日もぽんぽん", row["CharacterChatText"]);
+		Assert.Equal(DataCreateManager.Instance.GetCharacterName(TypeOfCharacter.Midare), row["CharacterName"]);
+		Assert.Equal(GrossPlayDataManager.Instance.CGrossPlayData.gUserID, row["UUID"]);
 		Assert.Empty(Engine.errors);
 	}
 

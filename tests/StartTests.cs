@@ -61,6 +61,22 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
+	public void SecondStartUpdatesTheSameUserDataRow()
+	{
+		Program.Start();
+		Program.Command("wait 3");
+		ParseObject first = Assert.Single(Rows("UserData"));
+		Engine.Reset();
+		Program.Start();
+		Program.Command("wait 3");
+		Assert.Equal("Top", Engine.loadedScene);
+		ParseObject second = Assert.Single(Rows("UserData"));
+		Assert.Equal(first.ObjectId, second.ObjectId);
+		Assert.Equal(first["UUID"], second["UUID"]);
+		Assert.True(second.UpdatedAt >= first.UpdatedAt);
+	}
+
+	[Fact]
 	public void AStartRowOfAnotherVersionShowsTheErrorAlertWhoseOkReloadsStartLoad()
 	{
 		StartRow(row => row.Replace("\"Version\": \"1.0\"", "\"Version\": \"0.9\""));
