@@ -7,14 +7,12 @@ static partial class Scenes
 	public static void Gacha()
 	{
 		Kit.BeginScene();
-		var cam = Kit.Add<Camera>("Main Camera", null, "MainCamera");
-		cam.transform.position = new Vector3(0, 0, -10);
-		cam.gameObject.AddComponent<Reaktion.JitterMotion>().enabled = false;
+		CameraAndEventSystem().gameObject.AddComponent<Reaktion.JitterMotion>().enabled = false;
 
 		// The canvas is laid out in reference units (1280x2272); scaled so its height spans the
 		// camera's 10 world units, as a camera-space canvas is.
 		var canvas = Kit.Add<Canvas>("Canvas").gameObject;
-		canvas.transform.localScale = Vector3.one * (10f / 2272f);
+		canvas.transform.localScale = Vector3.one * CanvasScale;
 		canvas.AddComponent<CanvasScaler>();
 		var canvasController = canvas.AddComponent<GachaCanvasController>();
 
@@ -63,8 +61,7 @@ static partial class Scenes
 		var itemImage = Kit.Image("ItemImage", view.gameObject);
 		var title = Kit.Text("TitleText", view.gameObject);
 		var description = Kit.Text("DescriptionText", Kit.Image("Description", view.gameObject).gameObject);
-		var ok = Kit.Button("OkButton", view.gameObject, view, "didPushOKButton");
-		Kit.Text("Label", ok.gameObject, "OK");
+		var ok = LabelButton("OkButton", view.gameObject, "OK", view, "didPushOKButton");
 		foreach (var go in new[] { itemImage.gameObject, title.gameObject, description.transform.parent.gameObject, ok.gameObject })
 			go.SetActive(false);
 		Kit.Set(view, "rayEffect", rays);

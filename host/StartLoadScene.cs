@@ -50,11 +50,12 @@ static partial class Scenes
 	}
 
 	/// <summary>The main camera (orthographic size 5 over the 640x1136 screen) and the event system.</summary>
-	static void CameraAndEventSystem()
+	static Camera CameraAndEventSystem()
 	{
 		var camera = Kit.Add<Camera>("Main Camera", null, "MainCamera");
 		camera.transform.position = new Vector3(0, 0, -10);
 		Kit.Add<EventSystem>("EventSystem");
+		return camera;
 	}
 
 	/// <summary>An alert with an OK button and two messages (OnlineCheckAlert), as a prefab.</summary>
@@ -65,8 +66,7 @@ static partial class Scenes
 		var alert = go.AddComponent<OnlineCheckAlert>();
 		alert.errorOnlineText = Kit.Text("ErrorText", go, error);
 		alert.newVersionText = Kit.Text("NewVersionText", go, "新しいバージョンがあります。\nストアから更新してください。");
-		alert.okButton = Kit.Button("OkButton", go);
-		Kit.Text("Label", alert.okButton.gameObject, "OK");
+		alert.okButton = LabelButton("OkButton", go, "OK");
 		return go;
 	}
 }

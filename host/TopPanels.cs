@@ -105,14 +105,7 @@ static partial class Scenes
 		AddList<ScrollFusumaController>("ScrollFusuma", "scrollFusuma", true, true);
 		AddList<ScrollKabinController>("ScrollKabin", "scrollKabin", false, true);
 
-		var dummy = Kit.Prefab("DummyBackground");
-		var bg = dummy.AddComponent<BackgroundController>();
-		dummy.AddComponent<Image>();
-		bg.kakejiku = Kit.Image("Kakejiku", dummy);
-		bg.tsubo = Kit.Image("Tsubo", dummy);
-		bg.fusuma = Kit.Image("Fusuma", dummy);
-		bg.kabin = Kit.Image("Kabin", dummy);
-		Kit.Set(c, "bgControllerPrefab", dummy);
+		Kit.Set(c, "bgControllerPrefab", Background(Kit.Prefab("DummyBackground")).gameObject);
 		Kit.Set(c, "realBackground", realBackground);
 		Kit.Set(c, "roomTitleMakimono", makimono);
 		return panel;

@@ -5,7 +5,7 @@ using uTools;
 static partial class Scenes
 {
 	/// <summary>Canvas units to world units: the 2272-unit-high canvas fills the camera's 10 world units.</summary>
-	const float TopCanvasScale = 10f / 2272f;
+	const float CanvasScale = 10f / 2272f;
 
 	/// <summary>"Top": the main screen.</summary>
 	public static void Top()
@@ -15,12 +15,7 @@ static partial class Scenes
 
 		// Made first so its Start (which finds its Image) runs before anything asks CanvasController
 		// for the scaler, which fits this background.
-		var background = Kit.Add<BackgroundController>("Background");
-		background.gameObject.AddComponent<Image>();
-		background.kakejiku = Kit.Image("Kakejiku", background.gameObject);
-		background.tsubo = Kit.Image("Tsubo", background.gameObject);
-		background.fusuma = Kit.Image("Fusuma", background.gameObject);
-		background.kabin = Kit.Image("Kabin", background.gameObject);
+		BackgroundController background = Background(Kit.Obj("Background"));
 
 		GameObject main = TopCanvas("MainCanvas");
 		background.transform.SetParent(main.transform, false);
@@ -97,10 +92,10 @@ static partial class Scenes
 		var footer = Kit.Add<FooterMenuController>("Footer", ui);
 		footer.coinBase = tamate.coinBase;
 		footer.buttons = new[] {
-			FooterButton(footer, "Ninmu", "忍務", "DidPushNinmuBtn"),
-			FooterButton(footer, "Interior", "内装", "DidPushInteriorSeetingBtn"),
-			FooterButton(footer, "Kuji", "くじ", "DidPushKujiBtn"),
-			FooterButton(footer, "KatanaCho", "刀帳", "DidPushKatanaChoBtn"),
+			LabelButton("Ninmu", footer.gameObject, "忍務", footer, "DidPushNinmuBtn"),
+			LabelButton("Interior", footer.gameObject, "内装", footer, "DidPushInteriorSeetingBtn"),
+			LabelButton("Kuji", footer.gameObject, "くじ", footer, "DidPushKujiBtn"),
+			LabelButton("KatanaCho", footer.gameObject, "刀帳", footer, "DidPushKatanaChoBtn"),
 		};
 		Kit.Image("Badge", footer.buttons[0].gameObject).gameObject.AddComponent<NinmuBadge>();
 		Kit.Image("DummyAd", ui).gameObject.AddComponent<DummyAdController>();
@@ -114,12 +109,24 @@ static partial class Scenes
 		TopPanels(extra, additional);
 	}
 
+	/// <summary>A room: the background image with its four item images (BackgroundController).</summary>
+	static BackgroundController Background(GameObject go)
+	{
+		var background = go.AddComponent<BackgroundController>();
+		go.AddComponent<Image>();
+		background.kakejiku = Kit.Image("Kakejiku", go);
+		background.tsubo = Kit.Image("Tsubo", go);
+		background.fusuma = Kit.Image("Fusuma", go);
+		background.kabin = Kit.Image("Kabin", go);
+		return background;
+	}
+
 	static GameObject TopCanvas(string name)
 	{
 		GameObject canvas = Kit.Obj(name);
 		canvas.AddComponent<Canvas>();
 		canvas.AddComponent<CanvasScaler>();
-		canvas.transform.localScale = Vector3.one * TopCanvasScale;
+		canvas.transform.localScale = Vector3.one * CanvasScale;
 		return canvas;
 	}
 
@@ -177,27 +184,16 @@ static partial class Scenes
 		return go;
 	}
 
-	static Button FooterButton(FooterMenuController footer, string name, string label, string method)
-	{
-		Button button = Kit.Button(name, footer.gameObject, footer, method);
-		Kit.Text("Label", button.gameObject, label);
-		return button;
-	}
-
 	static GameObject VideoAlertPrefab()
 	{
 		GameObject go = Kit.Prefab("VideoAlert");
 		Kit.Image("Frame", go);
 		var alert = go.AddComponent<VideoCheckAlert>();
 		alert.titleText = Kit.Text("Title", go, "動画を見て\n金貨20,000枚を受け取りますか？");
-		alert.okButton = Kit.Button("OkButton", go);
-		alert.noButton = Kit.Button("NoButton", go);
-		alert.getButton = Kit.Button("GetButton", go);
-		alert.errorButton = Kit.Button("ErrorButton", go);
-		Kit.Text("Label", alert.okButton.gameObject, "見る");
-		Kit.Text("Label", alert.noButton.gameObject, "見ない");
-		Kit.Text("Label", alert.getButton.gameObject, "受け取る");
-		Kit.Text("Label", alert.errorButton.gameObject, "閉じる");
+		alert.okButton = LabelButton("OkButton", go, "見る");
+		alert.noButton = LabelButton("NoButton", go, "見ない");
+		alert.getButton = LabelButton("GetButton", go, "受け取る");
+		alert.errorButton = LabelButton("ErrorButton", go, "閉じる");
 		alert.getButton.gameObject.SetActive(false);
 		alert.errorButton.gameObject.SetActive(false);
 		return go;
