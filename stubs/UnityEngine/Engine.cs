@@ -176,19 +176,18 @@ namespace UnityEngine
 			if (loading > 0) return;
 			bool now = go.activeInHierarchy;
 			if (now == was) return;
-			var all = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)
-				.Where(g => g == go || g.activeSelfFlag && g.transform.parent.gameObject.activeInHierarchy == now).ToList();
+			var all = Affected(go).ToList();
+			if (now) { Wake(all); return; }
 			foreach (GameObject g in all)
 				foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
 				{
-					if (now) Awake(mb);
-					else
-					{
-						if (mb.awoken && mb.enabledFlag) CallMessage(mb, "OnDisable", null, false);
-						StopCoroutines(mb, c => true);
-					}
+					if (mb.awoken && mb.enabledFlag) CallMessage(mb, "OnDisable", null, false);
+					StopCoroutines(mb, c => true);
 				}
 		}
+		/// <summary>The object and the descendants reached through active children: those whose state follows it.</summary>
+		static IEnumerable<GameObject> Affected(GameObject go) =>
+			go.transform.children.Where(c => c.gameObject.activeSelfFlag).SelectMany(c => Affected(c.gameObject)).Prepend(go);
 
 		internal static void ScheduleDestroy(Object obj, float t) => destroys.Add((obj, Time.time + t));
 		internal static void DestroyNow(Object obj)
