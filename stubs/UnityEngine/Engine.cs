@@ -84,15 +84,21 @@ namespace UnityEngine
 				Time.time += Time.deltaTime;
 				foreach (MonoBehaviour mb in Live().Where(m => !m.started).ToList())
 					if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed) { mb.started = true; CallMessage(mb, "Start", null, false); }
-				foreach (MonoBehaviour mb in Live().ToList()) if (mb.isActiveAndEnabled && mb.started && !mb.destroyed) CallMessage(mb, "Update", null, false);
+				Tick("Update");
 				RunInvokes();
 				RunCoroutines(false);
-				foreach (MonoBehaviour mb in Live().ToList()) if (mb.isActiveAndEnabled && mb.started && !mb.destroyed) CallMessage(mb, "LateUpdate", null, false);
+				Tick("LateUpdate");
 				RunCoroutines(true);
 				Input.EndFrame();
 				RunDestroys();
 			});
 			Run(ProcessPendingScene);
+		}
+
+		/// <summary>Sends a per-frame message to every started, active and enabled script.</summary>
+		static void Tick(string message)
+		{
+			foreach (MonoBehaviour mb in Live().ToList()) if (mb.isActiveAndEnabled && mb.started && !mb.destroyed) CallMessage(mb, message, null, false);
 		}
 
 		static void RunDestroys()

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public partial class Transform : Component, IEnumerable
 	{
-		internal Transform parentT;
+		[System.NonSerialized] internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition = Vector3.zero;
 		public Vector3 localScale = Vector3.one;
