@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -15,4 +16,20 @@ static class Fresh
 		Application.persistentDataPath = dir;
 		return dir;
 	}
+}
+
+/// <summary>The player's side of the host, for the tests that play through it.</summary>
+static class Player
+{
+	public static void Play(params string[] lines)
+	{
+		foreach (string line in lines) Program.Command(line);
+	}
+
+	public static T[] All<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+	public static int Coins => CoinSystemManager.Instance.coinData.currentCoin;
+	public static GrossPlayData Gross => GrossPlayDataManager.Instance.CGrossPlayData;
+
+	/// <summary>Three taps on the first sword, as fast as the polishing ball allows.</summary>
+	public static void BreakSword() => Play("tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)");
 }

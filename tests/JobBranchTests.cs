@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Player;
 
 /// <summary>Branches of jobs 2, 12, 14 and 18 no other test takes, played through the host.</summary>
 public class JobBranchTests : IDisposable
@@ -20,17 +21,9 @@ public class JobBranchTests : IDisposable
 
 	public void Dispose() => Engine.Reset();
 
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines) Program.Command(line);
-	}
-
 	static void Wait(float seconds) => Play(FormattableString.Invariant($"wait {seconds}"));
-	static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-	static GrossPlayData Gross => GrossPlayDataManager.Instance.CGrossPlayData;
 	static NinmuData Mission(int type) => Assert.Single(NinmuDataManager.Instance.PrimaryNinmuList, n => (int)n.typeOfNinmu == type);
 	static int Effects(string name) => All<UchikoParticle>().Count(p => p.name == name);
-	static void BreakSword() => Play("tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)");
 
 	[Fact]
 	public void Swords_TestNinmuCharaNothingPaysCoinsAtOnceInsteadOfACharacter()

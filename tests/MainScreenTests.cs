@@ -3,6 +3,7 @@ using System.Linq;
 using Parse;
 using UnityEngine;
 using Xunit;
+using static Player;
 
 /// <summary>Issue 8: the main screen's jobs, played through the host's commands as a player types them.</summary>
 public class MainScreenTests : IDisposable
@@ -19,18 +20,7 @@ public class MainScreenTests : IDisposable
 		Engine.Reset();
 	}
 
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines) Program.Command(line);
-	}
-
-	static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-	static int Coins => CoinSystemManager.Instance.coinData.currentCoin;
 	static int CoinsOnScreen => All<CoinController>().Sum(c => c.addCoin);
-	static GrossPlayData Gross => GrossPlayDataManager.Instance.CGrossPlayData;
-
-	/// <summary>Three taps on the first sword, as fast as the polishing ball allows.</summary>
-	static void BreakSword() => Play("tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)");
 
 	/// <summary>What a character of this rarity pays before the 0.95-1.1 jitter: coins and amount.</summary>
 	static (int count, int amount) Pay(TypeOfCharacter type)

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Player;
 
 /// <summary>The panels' jobs (10-13, 15), small parts (18), the kuji's too-few-coins message (8) and the interstitials of jobs 3 and 9, played through the host.</summary>
 public class PanelJobTests : IDisposable
@@ -17,14 +18,7 @@ public class PanelJobTests : IDisposable
 
 	public void Dispose() => Engine.Reset();
 
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines) Program.Command(line);
-	}
-
-	static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 	static T Named<T>(string name) where T : Component => All<T>().Single(c => c.name == name);
-	static int Coins => CoinSystemManager.Instance.coinData.currentCoin;
 	static string RoomTitle => Named<Text>("RoomTitleText").text;
 	static string Title(TypeOfRoom room) => DataCreateManager.Instance.GetRoomTitleText(room);
 	static Color Grey => new Color(120f / 255f, 120f / 255f, 120f / 255f);

@@ -60,7 +60,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear(); errors.Clear();
-			pendingScene = null; loadedScene = null; Input.Clear();
+			pendingScene = null; loadedScene = null; Input.EndFrame();
 			Time.time = Time.realtimeSinceStartup = 0f; Time.deltaTime = 0f; Time.frameCount = 0; Time.timeScale = 1f;
 		}
 

@@ -58,7 +58,6 @@ namespace UnityEngine
 			mousePosition = screen;
 		}
 		internal static void EndFrame() { current = new Touch[0]; mouseDown = false; }
-		internal static void Clear() => EndFrame();
 	}
 
 	public partial class Camera : Behaviour
