@@ -79,6 +79,9 @@ public class KujiController : MonoBehaviour
                 //くじの金額分くらいコインを消費する
                 CoinSystemManager.Instance.ChangeHaveCoinWithSaveData(-50000, true);
 
+                //所持室内品にくじの結果を登録する
+                InteriorItemManager.Instance.AddGetCountForInteriorItem(resultItem);
+
                 //くじの結果を手に入れたくじリストに追加する
                 GrossPlayDataManager.Instance.AddGrossPlayKujiCount(resultItem);
 
@@ -88,9 +91,6 @@ public class KujiController : MonoBehaviour
                 //ガチャ結果にくじの結果を登録する
                 GachaManager.gachaResultItem = resultItem;
 
-                //所持室内品にくじの結果を登録する
-                InteriorItemManager.Instance.AddGetCountForInteriorItem(resultItem);
-                
                 //UIの表示物を消す
                 Destroy(kujiAlertObj);
                 // The flags are set and the data is saved before LoadLevel so the Gacha scene

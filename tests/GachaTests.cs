@@ -30,6 +30,21 @@ public class GachaTests
 	}
 
 	[Fact]
+	public void PaidDrawCompletesTheDrawnItemsMissionAtOnce()
+	{
+		Fresh.Start();
+		Program.Start();
+		Player.Play("wait 3", "click Footer/Kuji");
+		// Every other item is drawn out, so the draw gives the Heian scroll, whose mission is in the first list.
+		foreach (InteriorItemData data in InteriorItemManager.Instance.InteriorItemList)
+			if (data.itemSpot != TypeOfInteriorSpot.Kakejiku || data.itemType != TypeOfInteriorItem.Heian) data.getCount = 11;
+		Player.Play("click KujiOkButton");
+		NinmuData mission = NinmuDataManager.Instance.PrimaryNinmuList.Find(n => n.typeOfNinmu == TypeOfNinmu.GetInterior_Kakejiku_Heian);
+		Assert.True(mission.didComplete);
+		Assert.False(mission.didGetReward);
+	}
+
+	[Fact]
 	public void DrawNeverGivesAnItemAtElevenCopiesAndNullWhenAllAreDrawn()
 	{
 		Fresh.Start();
