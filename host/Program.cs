@@ -106,8 +106,8 @@ public static class Program
 			var button = t.GetComponent<Button>();
 			if (button != null && button.enabled)
 			{
-				var label = t.GetComponentInChildren<Text>();
-				Console.WriteLine("  button " + PathOf(t.gameObject) + (label != null && label.text.Length > 0 ? " [" + Plain(label.text) + "]" : "") + (button.interactable ? "" : " (off)"));
+				string label = string.Join(" / ", t.GetComponentsInChildren<Text>().Where(l => l.enabled && l.text.Trim().Length > 0).Select(l => Plain(l.text)));
+				Console.WriteLine("  button " + PathOf(t.gameObject) + (label.Length > 0 ? " [" + label + "]" : "") + (button.interactable ? "" : " (off)"));
 			}
 		}
 		foreach (var group in tappable.GroupBy(p => p))

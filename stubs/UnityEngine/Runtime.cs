@@ -1,6 +1,7 @@
 // Stand-in for Unity's runtime services (UnityEngine): Time, Application, Screen, Input, Camera,
 // 2D physics hit tests, renderers, particles, audio, resources, textures, asset bundles and the
-// Android bridge. Plain behaviour that lets the scripts run; nothing is drawn or played.
+// Android bridge. Plain behaviour that lets the scripts run; nothing is drawn, and what an AudioSource
+// plays or stops is printed, as the device's speaker would sound it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -186,10 +187,10 @@ namespace UnityEngine
 		[NonSerialized] public int oneShotCount;
 		[NonSerialized] public AudioClip lastOneShot;
 		public bool isPlaying => playing && clip != null;
-		public void Play() => playing = true;
-		public void Stop() => playing = false;
+		public void Play() { playing = true; Console.WriteLine("[sound] play " + clip?.name); }
+		public void Stop() { playing = false; Console.WriteLine("[sound] stop " + clip?.name); }
 		public void Pause() => playing = false;
-		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { oneShotCount++; lastOneShot = c; }
+		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { oneShotCount++; lastOneShot = c; Console.WriteLine("[sound] " + c?.name); }
 	}
 
 	public static partial class Resources
