@@ -91,6 +91,9 @@ public static class Program
 	/// <summary>The text as the player reads it: rich-text tags drawn, lines joined.</summary>
 	static string Plain(string text) => System.Text.RegularExpressions.Regex.Replace(text, "<[^>]+>", "").Replace("\n", " / ");
 
+	/// <summary>A text the player can read: enabled and not blank.</summary>
+	static bool Readable(Text text) => text.enabled && text.text.Trim().Length > 0;
+
 	static void Show()
 	{
 		Console.WriteLine("[show] scene " + Engine.loadedScene);
@@ -98,7 +101,7 @@ public static class Program
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>())
 		{
 			var text = t.GetComponent<Text>();
-			if (text != null && text.enabled && text.text.Trim().Length > 0 && t.GetComponentInParent<Button>() == null)
+			if (text != null && Readable(text) && t.GetComponentInParent<Button>() == null)
 				Console.WriteLine("  text   " + PathOf(t.gameObject) + ": " + Plain(text.text));
 			var collider = t.GetComponent<Collider2D>();
 			if (collider != null && collider.enabled)
@@ -106,7 +109,7 @@ public static class Program
 			var button = t.GetComponent<Button>();
 			if (button != null && button.enabled)
 			{
-				string label = string.Join(" / ", t.GetComponentsInChildren<Text>().Where(l => l.enabled && l.text.Trim().Length > 0).Select(l => Plain(l.text)));
+				string label = string.Join(" / ", t.GetComponentsInChildren<Text>().Where(Readable).Select(l => Plain(l.text)));
 				Console.WriteLine("  button " + PathOf(t.gameObject) + (label.Length > 0 ? " [" + label + "]" : "") + (button.interactable ? "" : " (off)"));
 			}
 		}
