@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using NendUnityPlugin.Common;
 using ChartboostSDK;
+using System.Globalization;
 
 /// <summary>
 /// AdManager
@@ -96,9 +97,9 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
                 float rand = Random.Range(0f, 1f);
                 for (int i = 0; i < ssps.Length; i++)
                 {
-                    // float.Parse throws on a non-numeric entry and follows the current culture's
-                    // decimal separator.
-                    float sspFloat = float.Parse(ssps[i]);
+                    // float.Parse throws on a non-numeric entry; the server's dot decimals are read
+                    // the same in every locale.
+                    float sspFloat = float.Parse(ssps[i], CultureInfo.InvariantCulture);
                     FreqSum += sspFloat;
                     // Weighted pick: with "0.2|0.5|0.3" and rand 0.6, sums run 0.2 then 0.7, so
                     // index 1. A zero weight is never picked. If the weights never exceed rand,
@@ -164,7 +165,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
             else
             {
                 // Only the two loaded providers' weights count here; other entries are ignored.
-                float sum = float.Parse(ssps[(int)a]) + float.Parse(ssps[(int)b]);
+                float sum = float.Parse(ssps[(int)a], CultureInfo.InvariantCulture) + float.Parse(ssps[(int)b], CultureInfo.InvariantCulture);
 
                 // Both weights zero would divide by zero below, so the pick is made by which pair
                 // is loaded.
@@ -186,7 +187,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
                 // Rescales the two weights to sum to 1: 0.2 and 0.6 become 0.25 and 0.75.
                 float sumRev = 1 / sum;
-                float[] ssps2f = { float.Parse(ssps[(int)a]) * sumRev, float.Parse(ssps[(int)b]) * sumRev };
+                float[] ssps2f = { float.Parse(ssps[(int)a], CultureInfo.InvariantCulture) * sumRev, float.Parse(ssps[(int)b], CultureInfo.InvariantCulture) * sumRev };
 
                 int IndexNo = 0;
                 float FreqSum = 0f;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using SimpleSQL;
 using UnityEngine;
 
@@ -91,70 +92,70 @@ public class DataBaseManager : SingletonMonoBehaviour<DataBaseManager>
 
     public float CharacterFrequency(CharacterDatasheetClass datasheet, TypeOfCharacter typeOfCharacter)
     {
-        // The columns are stored as text. float.Parse uses the current culture and throws on empty
-        // or non-numeric cells.
+        // The columns are stored as text with a dot as decimal separator, whatever the device's
+        // locale. float.Parse throws on empty or non-numeric cells.
         switch (typeOfCharacter)
         {
             case TypeOfCharacter.Sayo:
-                return float.Parse(datasheet.Sayo);
+                return float.Parse(datasheet.Sayo, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Imaken:
-                return float.Parse(datasheet.Imaken);
+                return float.Parse(datasheet.Imaken, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Midare:
-                return float.Parse(datasheet.Midare);
+                return float.Parse(datasheet.Midare, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Yagen:
-                return float.Parse(datasheet.Yagen);
+                return float.Parse(datasheet.Yagen, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Nakigitsune:
-                return float.Parse(datasheet.Nakigitsune);
+                return float.Parse(datasheet.Nakigitsune, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Horikawa:
-                return float.Parse(datasheet.Horikawa);
+                return float.Parse(datasheet.Horikawa, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Heshikiri:
-                return float.Parse(datasheet.Heshikiri);
+                return float.Parse(datasheet.Heshikiri, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Mutsu:
-                return float.Parse(datasheet.Mutsu);
+                return float.Parse(datasheet.Mutsu, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Kasen:
-                return float.Parse(datasheet.Kasen);
+                return float.Parse(datasheet.Kasen, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Okuri:
-                return float.Parse(datasheet.Okuri);
+                return float.Parse(datasheet.Okuri, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Honebami:
-                return float.Parse(datasheet.Honebami);
+                return float.Parse(datasheet.Honebami, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Namazu:
-                return float.Parse(datasheet.Namazu);
+                return float.Parse(datasheet.Namazu, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Yamato:
-                return float.Parse(datasheet.Yamato);
+                return float.Parse(datasheet.Yamato, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Souza:
-                return float.Parse(datasheet.Souza);
+                return float.Parse(datasheet.Souza, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Yamanba:
-                return float.Parse(datasheet.Yamanba);
+                return float.Parse(datasheet.Yamanba, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Syokudai:
-                return float.Parse(datasheet.Syokudai);
+                return float.Parse(datasheet.Syokudai, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Shishio:
-                return float.Parse(datasheet.Shishio);
+                return float.Parse(datasheet.Shishio, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Iwa:
-                return float.Parse(datasheet.Iwa);
+                return float.Parse(datasheet.Iwa, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Kosetsu:
-                return float.Parse(datasheet.Kosetsu);
+                return float.Parse(datasheet.Kosetsu, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Kashu:
-                return float.Parse(datasheet.Kashu);
+                return float.Parse(datasheet.Kashu, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Taro:
-                return float.Parse(datasheet.Taro);
+                return float.Parse(datasheet.Taro, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Ishikiri:
-                return float.Parse(datasheet.Ishikiri);
+                return float.Parse(datasheet.Ishikiri, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Hotaru:
-                return float.Parse(datasheet.Hotaru);
+                return float.Parse(datasheet.Hotaru, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Ichigo:
-                return float.Parse(datasheet.Ichigo);
+                return float.Parse(datasheet.Ichigo, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Tanuki:
-                return float.Parse(datasheet.Tanuki);
+                return float.Parse(datasheet.Tanuki, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Uguisu:
-                return float.Parse(datasheet.Uguisu);
+                return float.Parse(datasheet.Uguisu, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Tsurumaru:
-                return float.Parse(datasheet.Tsurumaru);
+                return float.Parse(datasheet.Tsurumaru, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Mikazuki:
-                return float.Parse(datasheet.Mikazuki);
+                return float.Parse(datasheet.Mikazuki, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Izumi:
-                return float.Parse(datasheet.Izumi);
+                return float.Parse(datasheet.Izumi, CultureInfo.InvariantCulture);
             case TypeOfCharacter.Kogitsune:
-                return float.Parse(datasheet.Kogitsune);
+                return float.Parse(datasheet.Kogitsune, CultureInfo.InvariantCulture);
             default:
                 return 0;
         }

@@ -1067,37 +1067,37 @@ public class DataCreateManager : SingletonMonoBehaviour<DataCreateManager>
 			case(TypeOfCharacter.Ichigo):
 				string[] IchigoWords =
 				{
-					"キィエアア！！",
-					"俺の主に手を出したこと、後悔させてやる",
-					"強い奴が勝つ。そのくらい単純ならいんだけどな",
-					"俺を呼んだか？"
-				};
-				return IchigoWords;
-			case(TypeOfCharacter.Tanuki):
-				string[] TanukiWords =
-				{
 					"浪速のことは夢のまた夢",
 					"弟たちを知りませんか？",
 					"乙女ゲームに出てきそう、ですか？",
 					"苺狩りにでも行きますか"
 				};
+				return IchigoWords;
+			case(TypeOfCharacter.Tanuki):
+				string[] TanukiWords =
+				{
+					"キィエアア！！",
+					"俺の主に手を出したこと、後悔させてやる",
+					"強い奴が勝つ。そのくらい単純ならいんだけどな",
+					"俺を呼んだか？"
+				};
 				return TanukiWords;
 			case(TypeOfCharacter.Tsurumaru):
 				string[] TsuruWords =
-				{
-					"やれやれ",
-					"大包平がいなくなった",
-					"茶菓子もないのか"
-				};
-				return TsuruWords;
-			case(TypeOfCharacter.Uguisu):
-				string[] UguisuWords =
 				{
 					"ようやく俺の出番か。ずいぶんと退屈してたんだぜ",
 					"驚いた。ここで君に会うなんてな",
 					"紅白揃えばめでたいだろ",
 					"白い服は汚れやすいんだ",
 					"つるっと。"
+				};
+				return TsuruWords;
+			case(TypeOfCharacter.Uguisu):
+				string[] UguisuWords =
+				{
+					"やれやれ",
+					"大包平がいなくなった",
+					"茶菓子もないのか"
 				};
 				return UguisuWords;
 			case(TypeOfCharacter.Mikazuki):

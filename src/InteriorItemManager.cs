@@ -504,10 +504,13 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 							}
 						}
 						if (spot1Item == null) {
-							break;
+							continue;
 						}
 						
 						for(int j = 1; j < aList.Count; j++) {
+							if (j == i) {
+								continue;
+							}
 							InteriorItemData replaceItemData2 = aList[j];
 							
 							InteriorItemData spot2Item = null;
@@ -521,20 +524,23 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 								}
 							}
 							if (spot2Item == null) {
-								break;
+								continue;
 							}
 							
 							if (spot1Item != null && spot2Item != null) {
-								aList.Remove(replaceItemData);
-								aList.Remove(replaceItemData2);
+								// The swap is made on a copy, so the next pair is tried on the four
+								// owned items of the type.
+								List<InteriorItemData> completeItemList = new List<InteriorItemData>(aList);
+								completeItemList.Remove(replaceItemData);
+								completeItemList.Remove(replaceItemData2);
 
-								aList.Add(spot1Item);
-								aList.Add(spot2Item);							
+								completeItemList.Add(spot1Item);
+								completeItemList.Add(spot2Item);							
 							
 								// A candidate that also matches a special combination is rejected,
 								// so a Dou2 room is never also reported as one of those layouts.
-								if (CheckTokushuKaburi(aList) == false) {
-									return aList;
+								if (CheckTokushuKaburi(completeItemList) == false) {
+									return completeItemList;
 								}
 							}
 						}
@@ -556,7 +562,7 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 							}
 						}
 						if (spot4Item == null) {
-							break;
+							continue;
 						}
 						
 						aList.Remove(replaceItemData);
@@ -606,6 +612,10 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 							}
 						}
 						
+						// The swap is undone, so the next try starts from the three owned items of
+						// the type.
+						aList.Remove(spot4Item);
+						aList.Insert(i, replaceItemData);
 					}
 					return null;
 				} else if (aList.Count == 2) {
@@ -1065,24 +1075,24 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 					for(int j=0;j<tsuboList.Count;j++) {
 						InteriorItemData tsuboA = tsuboList[j];
 						
-						// A clash with an earlier spot's type stops trying the rest of this spot's
-						// list and moves on to the next choice one level up.
+						// A candidate whose type clashes with an earlier spot's choice is skipped,
+						// and the next one at this spot is tried.
 						if (topA.itemType == tsuboA.itemType) {
-							break;
+							continue;
 						}
 						
 						for(int k=0;k<fusumaList.Count;k++) {
 							InteriorItemData fusumaA = fusumaList[k];
 							
 							if (topA.itemType == fusumaA.itemType || tsuboA.itemType == fusumaA.itemType) {
-								break;
+								continue;
 							}
 						
 							for(int l=0;l<kabinList.Count;l++) {
 								InteriorItemData kabinA = kabinList[l];
 								
 								if (topA.itemType == kabinA.itemType || tsuboA.itemType == kabinA.itemType || fusumaA.itemType == kabinA.itemType) {
-									break;
+									continue;
 								}
 								
 								List<InteriorItemData> completeItemList = new List<InteriorItemData>();

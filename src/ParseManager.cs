@@ -83,8 +83,8 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 	//----------------------------
 	public void	LoadAppStartData () {
 		ParseQuery<ParseObject> query = new ParseQuery<ParseObject>(PARSE_CLASS_STARTDATA);
-		// The continuation runs on a task-pool thread, so the event handlers and the fields set
-		// here are invoked and written off Unity's main thread.
+		// The continuation runs on the main thread's context, so the event handlers and the fields
+		// set here are invoked and written on Unity's main thread.
 		query.FindAsync().ContinueWith(task => {
 			if (CheckTask("LoadAppStartData", task)) {
 				IEnumerable<ParseObject> objects = task.Result;
@@ -146,7 +146,7 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 			} else {
 				if (onDidLoadAppStartData != null) onDidLoadAppStartData(TypeOfOnlineCheckResult.Error);
 			}
-		});
+		}, TaskScheduler.FromCurrentSynchronizationContext());
 	}
 
 	//----------------------------
@@ -215,7 +215,7 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 				saveObject	[PARSE_COLUMN_USERDATA_REVIEWCOUNT]			= userData.gReviewCount;
 				return saveObject.SaveAsync();
 			}
-		}).Unwrap().ContinueWith(task => {
+		}, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap().ContinueWith(task => {
 			if (CheckTask("SaveUserData", task)) {
 				// UpdatedAt is read only after a successful save; it is converted from UTC to
 				// device-local time before being kept.
@@ -225,7 +225,7 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 			} else {
 				if (onDidSaveUserData != null) onDidSaveUserData(TypeOfOnlineCheckResult.Error);
 			}
-		});
+		}, TaskScheduler.FromCurrentSynchronizationContext());
 	}
 
 	//----------------------------
@@ -242,11 +242,11 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 				List <string>	wordsList		= new List<string>();
 				foreach (ParseObject go in objects) {
 					List <string>	oneWordsList = new List <string>();
-					// Columns run from Text1 to TextmaxTextCount inclusive; a cell holding "0"
-					// marks an unused slot and is skipped.
+					// Columns run from Text1 to TextmaxTextCount inclusive; a cell holding "0",
+					// or a missing or null one, marks an unused slot and is skipped.
 					for (int i = 1; i <= maxTextCount; i++) {
 						string	key			= "Text" + i.ToString();
-						string	wordsText	= go[key].ToString();
+						string	wordsText	= (go.ContainsKey(key) && go[key] != null) ? go[key].ToString() : "0";
 						if (!wordsText.Equals("0")) {
 							oneWordsList.Add(wordsText);
 						}
@@ -265,7 +265,7 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 			} else {
 				handler(null);
 			}
-		});
+		}, TaskScheduler.FromCurrentSynchronizationContext());
 	}
 
 	//----------------------------
@@ -281,7 +281,7 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 		// failure.
 		saveObject.SaveAsync().ContinueWith(task => {
 			CheckTask("SaveTweetData", task);
-		});
+		}, TaskScheduler.FromCurrentSynchronizationContext());
 	}
 
 	//----------------------------

@@ -61,7 +61,7 @@ public class TopViewController : SingletonMonoBehaviour<TopViewController>
 
 						// The setting is read as a probability, e.g. "0.4" shows the ad about 40%
 						// of the time.
-						if (ran < float.Parse(ConstManager.adFreqAfterKuji)) {
+						if (ran < float.Parse(ConstManager.adFreqAfterKuji, System.Globalization.CultureInfo.InvariantCulture)) {
 				
 								//広告のみ表示
 								SingletonMonoBehaviour<CustomMethodManager>.Instance.DoDelayMethod (delegate {
@@ -80,8 +80,9 @@ public class TopViewController : SingletonMonoBehaviour<TopViewController>
 				feverEffect.SetActive (true);
 				SingletonMonoBehaviour<GrossPlayDataManager>.Instance.AddGrossFeverCount ();
 				SingletonMonoBehaviour<DailyDataManager>.Instance.AddDailyFeverCount ();
-				// Each call schedules its own stop, so a stop left over from an earlier call can
-				// end a later fever early.
+				// A stop left over from an earlier call is cancelled, so it cannot end this fever
+				// early.
+				CancelInvoke ("StopFeverMode");
 				Invoke ("StopFeverMode", duration);
 		}
 

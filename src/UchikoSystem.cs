@@ -194,9 +194,9 @@ public class UchikoSystem : MonoBehaviour {
 		// of 0 means the screen is empty.
 		if(SingletonMonoBehaviour<KatanaSystem>.Instance.CurrentKatanaCount() == 0) {
 			float percent = UnityEngine.Random.Range(0f, 1f);
-			// adFreqOnCleanAll is parsed as the chance of an ad, from 0 to 1. If the string cannot
-			// be parsed, float.Parse throws.
-			if(percent < float.Parse(ConstManager.adFreqOnCleanAll)) {
+			// adFreqOnCleanAll is parsed as the chance of an ad, from 0 to 1, with a dot as decimal
+			// separator in every locale. If the string cannot be parsed, float.Parse throws.
+			if(percent < float.Parse(ConstManager.adFreqOnCleanAll, System.Globalization.CultureInfo.InvariantCulture)) {
 				SingletonMonoBehaviour<CustomMethodManager>.Instance.DoDelayMethod(()=>{
 					SingletonMonoBehaviour<AdManager>.Instance.ShowInterstitialAd();
 				}, 5f);

@@ -61,6 +61,23 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
+	public void TheServersAnswersReachTheListenersOnTheMainThreadWithinTheFrame()
+	{
+		Program.Start();
+		int main = Environment.CurrentManagedThreadId;
+		var heard = new System.Collections.Generic.List<int>();
+		ParseManager.Instance.onDidLoadAppStartData += result => heard.Add(Environment.CurrentManagedThreadId);
+		ParseManager.Instance.onDidSaveUserData += result => heard.Add(Environment.CurrentManagedThreadId);
+		Engine.Run(() =>
+		{
+			ParseManager.Instance.LoadAppStartData();
+			ParseManager.Instance.SaveUserData();
+			ParseManager.Instance.LoadCharacterWordsData("CharacterWordsList1", 4, list => heard.Add(Environment.CurrentManagedThreadId));
+		});
+		Assert.Equal(new[] { main, main, main }, heard);
+	}
+
+	[Fact]
 	public void SecondStartUpdatesTheSameUserDataRow()
 	{
 		Program.Start();

@@ -114,6 +114,10 @@ namespace Parse {
 			set { Data[key] = value; }
 		}
 
+		public bool ContainsKey(string key) {
+			return Data.ContainsKey(key);
+		}
+
 		public static ParseQuery<ParseObject> GetQuery(string className) {
 			return new ParseQuery<ParseObject>(className);
 		}

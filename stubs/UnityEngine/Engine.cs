@@ -1,12 +1,13 @@
 // Stand-in for the Unity player loop: the host registers scenes and steps frames; messages are
-// called by name through reflection, Invoke/coroutines/Destroy run on simulated time, and task
-// continuations made during a frame run on the frame's own scheduler before the next frame.
+// called by name through reflection, Invoke/coroutines/Destroy run on simulated time. Like
+// Unity's, the main thread has a synchronization context: what is posted to it during a frame
+// runs on that thread before the next frame; other task continuations go to the thread pool.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading.Tasks;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -17,7 +18,7 @@ namespace UnityEngine
 		static readonly List<(MonoBehaviour mb, string method, float at, float rate)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
-		static readonly MainThreadScheduler scheduler = new MainThreadScheduler();
+		static readonly MainThreadContext mainThread = new MainThreadContext();
 		static int loading;
 		static string pendingScene;
 		public static string loadedScene { get; private set; }
@@ -65,14 +66,14 @@ namespace UnityEngine
 		}
 
 		// ---- the frame ----
-		/// <summary>Runs code on the frame's scheduler and finishes the continuations it queued.</summary>
+		/// <summary>Runs code on the main thread's context and finishes what was posted to it.</summary>
 		public static void Run(Action action)
 		{
-			var task = new Task(() => Guard(action));
-			task.RunSynchronously(scheduler);
-			Drain();
+			SynchronizationContext before = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(mainThread);
+			try { Guard(action); while (mainThread.RunQueued()) { } }
+			finally { SynchronizationContext.SetSynchronizationContext(before); }
 		}
-		static void Drain() { while (scheduler.RunQueued()) { } }
 
 		public static void Step(float dt = 1f / 30f)
 		{
@@ -365,18 +366,16 @@ namespace UnityEngine
 	/// <summary>An engine value that copies itself into a clone (events keep their persistent calls).</summary>
 	internal interface ICloneIn { object CloneIn(Dictionary<Object, Object> map); }
 
-	/// <summary>Runs queued tasks on the thread that steps the frames.</summary>
-	sealed class MainThreadScheduler : TaskScheduler
+	/// <summary>The main thread's context: what is posted runs on the thread that steps the frames.</summary>
+	sealed class MainThreadContext : SynchronizationContext
 	{
-		readonly Queue<Task> queue = new Queue<Task>();
-		protected override void QueueTask(Task task) { lock (queue) queue.Enqueue(task); }
-		protected override bool TryExecuteTaskInline(Task task, bool previouslyQueued) => !previouslyQueued && TryExecuteTask(task);
-		protected override IEnumerable<Task> GetScheduledTasks() { lock (queue) return queue.ToArray(); }
+		readonly Queue<(SendOrPostCallback callback, object state)> queue = new Queue<(SendOrPostCallback, object)>();
+		public override void Post(SendOrPostCallback d, object state) { lock (queue) queue.Enqueue((d, state)); }
 		public bool RunQueued()
 		{
-			Task t;
-			lock (queue) { if (queue.Count == 0) return false; t = queue.Dequeue(); }
-			TryExecuteTask(t);
+			(SendOrPostCallback callback, object state) posted;
+			lock (queue) { if (queue.Count == 0) return false; posted = queue.Dequeue(); }
+			posted.callback(posted.state);
 			return true;
 		}
 	}
