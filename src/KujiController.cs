@@ -142,7 +142,7 @@ public class KujiController : MonoBehaviour
         List<InteriorItemData> itemList = InteriorItemManager.Instance.InteriorItemList;
 
         FileStream stream = new FileStream("Assets/GachaTest.txt", FileMode.Create, FileAccess.Write);
-        BinaryWriter writer = new BinaryWriter(stream);
+        StreamWriter writer = new StreamWriter(stream);
         // Uses itemList[0..39] with no check, so a list shorter than 40 throws here.
         for(int j = 0; j < 40; j++)
         {

@@ -43,6 +43,30 @@ public class DatabaseTests : IDisposable
 	}
 
 	[Fact]
+	public void RatesReadTheSameUnderACommaDecimalLocale()
+	{
+		Fresh.InCommaLocale(() =>
+		{
+			DataBaseManager db = Database();
+			Assert.Equal(new[] { 0.25f, 0.25f, 0.5f }, db.CharacterFreqDatasheet(TypeOfRoom.Dou4_Heian).characterFreqDataList.Where(f => f > 0));
+		});
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void EachCharacterSpeaksItsOwnLines()
+	{
+		Fresh.Start();
+		GameObject go = null;
+		Engine.Build(() => go = new GameObject("Manager", typeof(DataCreateManager)));
+		var data = go.GetComponent<DataCreateManager>();
+		Assert.Contains("弟たちを知りませんか？", data.CharacterWords(TypeOfCharacter.Ichigo)); // the one with younger brothers
+		Assert.Contains("キィエアア！！", data.CharacterWords(TypeOfCharacter.Tanuki));
+		Assert.Contains("驚いた。ここで君に会うなんてな", data.CharacterWords(TypeOfCharacter.Tsurumaru)); // the one who likes to surprise
+		Assert.Contains("茶菓子もないのか", data.CharacterWords(TypeOfCharacter.Uguisu)); // the tea lover
+	}
+
+	[Fact]
 	public void CharacterFreqDatasheetFollowsTypeOfRoomOrder()
 	{
 		DataBaseManager db = Database();

@@ -16,6 +16,18 @@ static class Fresh
 		Application.persistentDataPath = dir;
 		return dir;
 	}
+
+	/// <summary>Runs the code under a locale that writes decimals with a comma and groups thousands with a dot.</summary>
+	public static void InCommaLocale(System.Action code)
+	{
+		var before = System.Globalization.CultureInfo.CurrentCulture;
+		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try { code(); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = before; }
+	}
 }
 
 /// <summary>The player's side of the host, for the tests that play through it.</summary>

@@ -61,6 +61,27 @@ public class PanelsTests
 		Assert.Equal(room, titles.CurrentRoomType);
 	}
 
+	/// <summary>The room list's "change" looks for owned items that make the room, and the set it finds is of that room.</summary>
+	[Theory]
+	[InlineData(TypeOfRoom.Dou2_Heian, "Kakejiku:Heian Tsubo:Heian Fusuma:Oda Kabin:Jiba")] // two of the kind: each empty spot's only item
+	[InlineData(TypeOfRoom.Dou2_Heian, "Kakejiku:Heian Tsubo:Heian Fusuma:Heian Kabin:Heian Kakejiku:Colorful Tsubo:WhiteSilver Fusuma:Oda")] // four: the first swap is a special room
+	[InlineData(TypeOfRoom.Bara_Rarity1, "Kakejiku:Colorful Tsubo:Colorful Tsubo:Jiba Fusuma:Muromachi Kabin:Kamakura")] // the tsubo's first item clashes
+	public void ChangeFindsOwnedItemsThatMakeTheRoom(TypeOfRoom room, string owned)
+	{
+		Fresh.Start();
+		var go = Managers(typeof(InteriorItemManager), typeof(RoomTitleManager), typeof(DataCreateManager));
+		var items = go.GetComponent<InteriorItemManager>();
+		var have = owned.Split(' ').Select(o => o.Split(':')).Select(o => (Enum.Parse<TypeOfInteriorSpot>(o[0]), Enum.Parse<TypeOfInteriorItem>(o[1]))).ToList();
+		items.InteriorItemList = Enumerable.Range(0, 40)
+			.Select(i => new InteriorItemData((TypeOfInteriorSpot)(i % 4), (TypeOfInteriorItem)(i / 4), have.Contains(((TypeOfInteriorSpot)(i % 4), (TypeOfInteriorItem)(i / 4))) ? 1 : 0, false)).ToList();
+		List<InteriorItemData> found = items.GetInteriorItemListFromRoomType(room);
+		Assert.NotNull(found);
+		Assert.Equal(4, found.Select(i => i.itemSpot).Distinct().Count());
+		found.ForEach(i => i.isSetting = true);
+		go.GetComponent<RoomTitleManager>().UpdateRoomType();
+		Assert.Equal(room, go.GetComponent<RoomTitleManager>().CurrentRoomType);
+	}
+
 	[Fact]
 	public void RewardOpensTheNextTierWhichTheCountMayCompleteAtOnce()
 	{
