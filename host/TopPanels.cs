@@ -41,7 +41,7 @@ static partial class Scenes
 		scroll.vertical = vertical;
 		scroll.horizontal = !vertical;
 		var bar = Kit.Add<Scrollbar>("Scrollbar", go);
-		Kit.Image("Handle", bar.gameObject);
+		bar.handleRect = Kit.Image("Handle", bar.gameObject).rectTransform;
 		if (vertical) scroll.verticalScrollbar = bar; else scroll.horizontalScrollbar = bar;
 		return content;
 	}

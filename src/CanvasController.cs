@@ -38,6 +38,11 @@ public class CanvasController : SingletonMonoBehaviour<CanvasController>
     void Start()
     {
         SettingOnStart();
+        // A second copy has destroyed itself and sets nothing up.
+        if(this != CanvasController.Instance)
+        {
+            return;
+        }
 
         MainCanvasScalerSetting();
 

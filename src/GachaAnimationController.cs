@@ -252,8 +252,9 @@ public class GachaAnimationController : MonoBehaviour {
 			"delay", 5.6f,
 			"time", 1f));
 
+		// Rises from 50, where the dimming tween left the light.
 		iTween.ValueTo (gameObject, iTween.Hash (
-			"from", allLight.Color.a * 255f,
+			"from", 50f,
 			"to", 255f,
 			"onupdatetarget", gameObject,
 			"onupdate", "TweenOnAllLightUpdateSecondCallBack",

@@ -107,7 +107,8 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 		if(currentKatanaElement == null) {
 			return;
 		}
-		// Fever mode refills every empty slot on each tick.
+		// Fever mode refills every empty slot on each tick, and the time in play counts as
+		// accounted for.
 		if(SingletonMonoBehaviour<TopViewController>.Instance.IsFeverMode) {
 			for(int i = 0; i < currentKatanaElement.katanaExistList.Count; i++) {
 				int addIndex = IndexOfAddKatana();
@@ -115,18 +116,20 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 					AddKatanaWithIndex(addIndex);
 				}
 			}
+			currentKatanaElement.lastUpdateTime = SingletonMonoBehaviour<DateTimeManager>.Instance.CurrentDateTime();
 		}else {
 			int currentPlayTime = saveDataPlayTime;
 			currentPlayTime += Mathf.RoundToInt(Time.time);
 			// Saved play time plus session time is tested for a multiple of 15, so a sword appears
 			// about every 15 seconds. If a tick skips that exact second, no sword is added that
-			// time.
+			// time. The update time moves on even when every slot is full, so time in play is
+			// never counted as time away.
 			if(currentPlayTime % 15 == 0) {
 				int addIndex = IndexOfAddKatana();
 				if(addIndex != -1) {
 					AddKatanaWithIndex(addIndex);
-					currentKatanaElement.lastUpdateTime = SingletonMonoBehaviour<DateTimeManager>.Instance.CurrentDateTime();
 				}
+				currentKatanaElement.lastUpdateTime = SingletonMonoBehaviour<DateTimeManager>.Instance.CurrentDateTime();
 			}
 		}
 	}

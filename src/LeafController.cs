@@ -68,12 +68,14 @@ public class LeafController : MonoBehaviour {
 		}
 
 		// A held touch calls this every frame. The flag blocks repeats until the 0.5s delay clears
-		// it and starts the 20 second fever.
+		// it and starts the 20 second fever; the hidden leaf's collider is off, so it cannot be
+		// tapped again until it shows once more.
 		if (isTapLeaf) {
 			return;
 		}
 		isTapLeaf = true;
 		leafImage.enabled = false;
+		this.GetComponent<Collider2D> ().enabled = false;
 		GameObject mySpriteObj = (GameObject)Instantiate(blastEffectPrefab, new Vector3(0,0,0), Quaternion.identity);
 		mySpriteObj.transform.SetParent(this.transform.parent, false);
 		mySpriteObj.transform.localPosition = this.transform.localPosition;
@@ -167,6 +169,7 @@ public class LeafController : MonoBehaviour {
 			CompleteRotateAnimation();
 		} else {
 			leafImage.enabled = false;
+			this.GetComponent<Collider2D> ().enabled = false;
 		}
 	}
 

@@ -26,11 +26,11 @@ public class ScrollRectPlus : ScrollRect
         {
             if (this.verticalScrollbar)
             {
-                scrollHandle = this.verticalScrollbar.gameObject.GetComponentInChildren<Image>();
+                scrollHandle = this.verticalScrollbar.handleRect.GetComponent<Image>();
             }
             else if (this.horizontalScrollbar)
             {
-                scrollHandle = this.horizontalScrollbar.gameObject.GetComponentInChildren<Image>();
+                scrollHandle = this.horizontalScrollbar.handleRect.GetComponent<Image>();
             }
         }
 
@@ -53,11 +53,11 @@ public class ScrollRectPlus : ScrollRect
         {
             if (this.verticalScrollbar)
             {
-                scrollHandle = this.verticalScrollbar.gameObject.GetComponentInChildren<Image>();
+                scrollHandle = this.verticalScrollbar.handleRect.GetComponent<Image>();
             }
             else if (this.horizontalScrollbar)
             {
-                scrollHandle = this.horizontalScrollbar.gameObject.GetComponentInChildren<Image>();
+                scrollHandle = this.horizontalScrollbar.handleRect.GetComponent<Image>();
             }
         }
 
@@ -71,7 +71,7 @@ public class ScrollRectPlus : ScrollRect
     void Update()
     {
         //条件追加
-        if ((Mathf.Abs(velocity.y) < 10f) && (!isDrag) && (isScroll))
+        if ((velocity.magnitude < 10f) && (!isDrag) && (isScroll))
         {
             if (scrollHandle != null)
             {

@@ -182,10 +182,9 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     /// </summary>
     public void StopImmediately()
     {
-        // Only the references are cleared here; any coroutines already started keep running until
-        // they finish.
-        fadeInCoroutine = null;
-        fadeOutCoroutine = null;
+        // Fades still running are stopped too, so none of them changes a source afterwards.
+        stopFadeIn();
+        stopFadeOut();
         foreach (AudioSource audio in AudioSources)
         {
             audio.Stop();

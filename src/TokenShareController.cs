@@ -191,11 +191,11 @@ public class TokenShareController : MonoBehaviour {
     {
         SingletonMonoBehaviour<SoundManager>.Instance.CurrentAudioSource.PlayOneShot(SingletonMonoBehaviour<SoundManager>.Instance.tapAudio);
 
-        // Clears the path without deleting the file; Hide is the method that deletes it.
+        // Hide, reached through HideAdditionalUI, deletes the screenshot file and clears its path.
+        SingletonMonoBehaviour<AdditionalUIManager>.Instance.HideAdditionalUI();
         screenShotPath = string.Empty;
         shareText = string.Empty;
         saveText = string.Empty;
-        SingletonMonoBehaviour<AdditionalUIManager>.Instance.HideAdditionalUI();
     }
 
     public void DidPushShareBtn()
@@ -295,6 +295,7 @@ public class TokenShareController : MonoBehaviour {
 
         // PNGで保存 
         byte[] pngData = tex.EncodeToPNG();
+        Destroy(tex);
 
         screenShotPath = GetScreenShotPath();
 
@@ -329,7 +330,7 @@ public class TokenShareController : MonoBehaviour {
                 break;
 
             default:
-                thisFilePath = "/Users/Branevio/MyDesktop/" + imageName + ".png";
+                thisFilePath = Application.persistentDataPath + "/" + imageName + ".png";
                 break;
         }
 

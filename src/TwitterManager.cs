@@ -38,8 +38,8 @@ public class TwitterManager : SingletonMonoBehaviour<TwitterManager>
                 intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.STREAM", fileUri);
             }
 
-            // The MIME type stays text/plain even when an image stream is attached.
-            intent.Call<AndroidJavaObject>("setType", "text/plain");
+            // An attached image makes the intent an image share; text alone stays text/plain.
+            intent.Call<AndroidJavaObject>("setType", string.IsNullOrEmpty(imgPath) ? "text/plain" : "image/png");
             obj_Activity.Call("startActivity", intent);
 
             intent.Dispose();
@@ -51,9 +51,11 @@ public class TwitterManager : SingletonMonoBehaviour<TwitterManager>
         } else if (Application.platform == RuntimePlatform.IPhonePlayer) {
 
             if(iOS_PostToServices.CanPostToSocial("Tweet") == true) {
-                Texture2D texture = new Texture2D (0, 0);
-                // LoadBin opens the file directly, so imgPath has to name an existing file here.
-                texture.LoadImage (LoadBin (imgPath));
+                // With no image path the post goes without an image, as on Android.
+                Texture2D texture = string.IsNullOrEmpty(imgPath) ? null : new Texture2D (0, 0);
+                if (texture != null) {
+                    texture.LoadImage (LoadBin (imgPath));
+                }
 
                 iOS_PostToServices.PostToSocial (
                     "Tweet",
@@ -77,8 +79,8 @@ public class TwitterManager : SingletonMonoBehaviour<TwitterManager>
             }
 
         } else {
-            // The text is appended to the URL without escaping.
-            Application.OpenURL("https://twitter.com/intent/tweet?text=" + chatText);
+            // The text is escaped for the URL's query.
+            Application.OpenURL("https://twitter.com/intent/tweet?text=" + Uri.EscapeDataString(chatText));
 
             SingletonMonoBehaviour<GrossPlayDataManager>.Instance.AddGrossTweetCount();
             SingletonMonoBehaviour<ParseManager>.Instance.SaveTweetData(SingletonMonoBehaviour<DataCreateManager>.Instance.GetCharacterName(characterType), characterChatText);

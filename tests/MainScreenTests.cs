@@ -100,6 +100,7 @@ public class MainScreenTests : IDisposable
 	{
 		Play("wait 601"); // the leaf falls at 600 s of play
 		Play("tap Leaf", "wait 1");
+		Play("tap Leaf", "wait 1"); // the hidden leaf, still drifting, is not tapped again
 		Assert.True(TopViewController.Instance.IsFeverMode);
 		Assert.Equal(1, Gross.gFeverCount);
 		Assert.Same(SoundManager.Instance.feverBGM, SoundManager.Instance.CurrentAudioSource.clip);
@@ -180,6 +181,21 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void Sound_StopImmediatelyEndsTheFadesUnderWay()
+	{
+		Play("wait 5");
+		SoundManager sound = SoundManager.Instance;
+		Engine.Run(() => TopViewController.Instance.StartFeverMode(20f));
+		Play("wait 1");
+		AudioSource fever = sound.CurrentAudioSource, normal = sound.SubAudioSource;
+		float volume = fever.volume;
+		Engine.Run(() => sound.StopImmediately());
+		Play("wait 3");
+		Assert.Equal((volume, false), (fever.volume, fever.isPlaying));
+		Assert.False(normal.isPlaying);
+	}
+
+	[Fact]
 	public void Saving_AfterQuitTheNextStartGoesOnWithCoinsAndSwords()
 	{
 		Play("wait 2");
@@ -212,6 +228,25 @@ public class MainScreenTests : IDisposable
 
 		// The next start is 30 s later on the server's clock, which is 30 s after the swords' last update.
 		ParseClient.Clock = () => now.AddSeconds(30);
+		Engine.Reset();
+		Program.Start();
+		Play("wait 2");
+		Assert.Equal(14, All<Katana>().Length);
+	}
+
+	[Fact]
+	public void Saving_TimeInPlayWithEverySlotFullIsNotCountedAsTimeAwayOnTheNextStart()
+	{
+		DateTime now = DateTime.UtcNow;
+		ParseClient.Clock = () => now;
+		Play("wait 62"); // every slot is full all along
+		BreakSword();
+		Play("wait 1");
+		Assert.Equal(14, All<Katana>().Length);
+		Play("quit");
+
+		// The next start comes at once: the minute played is no time away.
+		ParseClient.Clock = () => now.AddSeconds(64);
 		Engine.Reset();
 		Program.Start();
 		Play("wait 2");

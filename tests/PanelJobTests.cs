@@ -182,6 +182,21 @@ public class PanelJobTests : IDisposable
 	}
 
 	[Fact]
+	public void Coins_TheAdChanceReadsTheSameUnderACommaDecimalLocale()
+	{
+		ConstManager.adFreqOnCleanAll = "0.001";
+		string log = "";
+		Fresh.InCommaLocale(() =>
+		{
+			while (All<Katana>().Length > 0)
+				log += Logged("tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 1");
+			log += Logged("wait 5");
+		});
+		Assert.DoesNotContain(Interstitial, log);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void Kuji_TooFewCoinsGiveAMessageAndNoDraw()
 	{
 		Engine.Run(() => CoinSystemManager.Instance.ChangeHaveCoinWithSaveData(-1, true));

@@ -143,6 +143,7 @@ namespace UnityEngine.UI
 	public class Scrollbar : Selectable
 	{
 		public float value, size = 0.2f;
+		public RectTransform handleRect;
 	}
 	public class InputField : Selectable, IPointerClickHandler
 	{
