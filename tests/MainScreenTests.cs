@@ -35,6 +35,15 @@ public class MainScreenTests : IDisposable
 		}
 	}
 
+	/// <summary>Starts the game anew, the server's clock reading serverTime, and plays its first two seconds.</summary>
+	static void NextStartAt(DateTime serverTime)
+	{
+		ParseClient.Clock = () => serverTime;
+		Engine.Reset();
+		Program.Start();
+		Play("wait 2");
+	}
+
 	static TypeOfCharacter OnlyCharacterMet() => (TypeOfCharacter)Gross.gCharacterCountList.FindIndex(n => n == 1);
 
 	static void AssertPaid(int paid, TypeOfCharacter type, int factor)
@@ -227,10 +236,7 @@ public class MainScreenTests : IDisposable
 		Play("quit");
 
 		// The next start is 30 s later on the server's clock, which is 30 s after the swords' last update.
-		ParseClient.Clock = () => now.AddSeconds(30);
-		Engine.Reset();
-		Program.Start();
-		Play("wait 2");
+		NextStartAt(now.AddSeconds(30));
 		Assert.Equal(14, All<Katana>().Length);
 	}
 
@@ -246,10 +252,7 @@ public class MainScreenTests : IDisposable
 		Play("quit");
 
 		// The next start comes at once: the minute played is no time away.
-		ParseClient.Clock = () => now.AddSeconds(64);
-		Engine.Reset();
-		Program.Start();
-		Play("wait 2");
+		NextStartAt(now.AddSeconds(64));
 		Assert.Equal(14, All<Katana>().Length);
 	}
 }

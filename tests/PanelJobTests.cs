@@ -43,6 +43,15 @@ public class PanelJobTests : IDisposable
 
 	const string Interstitial = "nend interstitial: show";
 
+	/// <summary>Breaks every sword on the screen, one after the other; returns what was printed meanwhile.</summary>
+	static string ClearEverySword()
+	{
+		string log = "";
+		while (All<Katana>().Length > 0)
+			log += Logged("tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 1");
+		return log;
+	}
+
 	[Fact]
 	public void Decorating_ChosenItemsPreviewAndCloseAppliesThemToTheRoomAndItsTitle()
 	{
@@ -173,10 +182,7 @@ public class PanelJobTests : IDisposable
 	public void Coins_ClearingEverySwordShowsAnInterstitialFiveSecondsLater()
 	{
 		ConstManager.adFreqOnCleanAll = "1"; // the server's chance, here certain
-		string log = "";
-		while (All<Katana>().Length > 0)
-			log += Logged("tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 1");
-		Assert.DoesNotContain(Interstitial, log);
+		Assert.DoesNotContain(Interstitial, ClearEverySword());
 		Assert.Contains(Interstitial, Logged("wait 5"));
 		Assert.Empty(Engine.errors);
 	}
@@ -186,12 +192,7 @@ public class PanelJobTests : IDisposable
 	{
 		ConstManager.adFreqOnCleanAll = "0.001";
 		string log = "";
-		Fresh.InCommaLocale(() =>
-		{
-			while (All<Katana>().Length > 0)
-				log += Logged("tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 0.5", "tap Katana(Clone)", "wait 1");
-			log += Logged("wait 5");
-		});
+		Fresh.InCommaLocale(() => log = ClearEverySword() + Logged("wait 5"));
 		Assert.DoesNotContain(Interstitial, log);
 		Assert.Empty(Engine.errors);
 	}
