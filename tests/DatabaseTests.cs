@@ -5,7 +5,7 @@ using SimpleSQL;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: the character table read through SimpleSQL, DataBaseManager and CharacterController.</summary>
+/// <summary>The character table read through SimpleSQL, DataBaseManager and CharacterController.</summary>
 public class DatabaseTests : IDisposable
 {
 	public void Dispose() => Engine.Reset();

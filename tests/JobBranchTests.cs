@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Player;
 
-/// <summary>Branches of jobs 2, 12, 14 and 18 no other test takes, played through the host.</summary>
+/// <summary>Branches of the swords, missions, share and small parts no other test takes, played through the host.</summary>
 public class JobBranchTests : IDisposable
 {
 	readonly string dir;

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Player;
 
-/// <summary>Issue 8: the main screen's jobs, played through the host's commands as a player types them.</summary>
+/// <summary>The main screen's jobs, played through the host's commands as a player types them.</summary>
 public class MainScreenTests : IDisposable
 {
 	public MainScreenTests()

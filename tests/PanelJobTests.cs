@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Player;
 
-/// <summary>The panels' jobs (10-13, 15), small parts (18), the kuji's too-few-coins message (8) and the interstitials of jobs 3 and 9, played through the host.</summary>
+/// <summary>The panels (decorating, rooms, missions, collection book, review), small parts, the kuji's too-few-coins message and the interstitials after clearing the swords and after the gacha, played through the host.</summary>
 public class PanelJobTests : IDisposable
 {
 	public PanelJobTests()

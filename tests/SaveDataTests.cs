@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 5: every save kind goes to disk through SaveDataManager and comes back after a restart.</summary>
+/// <summary>Every save kind goes to disk through SaveDataManager and comes back after a restart.</summary>
 public class SaveDataTests : IDisposable
 {
 	static readonly DateTime Today = new DateTime(2024, 5, 1, 9, 0, 0);

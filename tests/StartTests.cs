@@ -5,7 +5,7 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7 (job 1): the loading screen's five steps against the server, through the host's StartLoad scene.</summary>
+/// <summary>The loading screen's five steps against the server, through the host's StartLoad scene.</summary>
 public class StartTests : IDisposable
 {
 	readonly string dir = Fresh.Start();

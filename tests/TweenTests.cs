@@ -1,4 +1,4 @@
-// Issue 4: the iTween and uTools stand-ins, seen through the game's scripts that rely on them.
+// The iTween and uTools stand-ins, seen through the game's scripts that rely on them.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
