@@ -118,9 +118,9 @@ public class DataCreateManager : SingletonMonoBehaviour<DataCreateManager>
         {
             // The room is the quest value minus 300 with no upper bound, so 305 gives room 5. An
             // unmapped room falls through to the default room title.
-            string titleString2 = GetRoomTitleText( (TypeOfRoom)((int)aTypeOfNinmu - 300) );
+            string roomTitle = GetRoomTitleText( (TypeOfRoom)((int)aTypeOfNinmu - 300) );
             // The line break and leading spaces are part of the layout of the two-line title.
-            string titleString = "「"+titleString2+"」に現れる\n      刀剣男士を全て見つけよ";
+            string titleString = "「"+roomTitle+"」に現れる\n      刀剣男士を全て見つけよ";
             return isNikka ? "今日中に"+titleString : titleString;
         }
 
@@ -145,17 +145,17 @@ public class DataCreateManager : SingletonMonoBehaviour<DataCreateManager>
     {
         // Adding 1 keeps the file numbers aligned with the enum order. Reordering TypeOfCharacter
         // changes which image each character gets.
-        int num = (int)type + 1;
-        var image = "Textures/Character_Trademark/T_C" + num;
-        var sprite = Resources.Load<Sprite> (image);
+        int fileNumber = (int)type + 1;
+        var imagePath = "Textures/Character_Trademark/T_C" + fileNumber;
+        var sprite = Resources.Load<Sprite> (imagePath);
         return sprite;
     }
     public Sprite GetCharacterChainImage( TypeOfCharacter type )
     {
         // Same 1-based numbering as the trademark images, under a separate folder and prefix.
-        int num = (int)type + 1;
-        var image = "Textures/Character_Chain/C_C" + num;
-        var sprite = Resources.Load<Sprite> (image);
+        int fileNumber = (int)type + 1;
+        var imagePath = "Textures/Character_Chain/C_C" + fileNumber;
+        var sprite = Resources.Load<Sprite> (imagePath);
         return sprite;
     }
     /// <summary>
@@ -477,9 +477,9 @@ public class DataCreateManager : SingletonMonoBehaviour<DataCreateManager>
     {
         int retNum = 0;
         List<int> countList = SingletonMonoBehaviour<GrossPlayDataManager>.Instance.CGrossPlayData.gCharacterCountList;
-        foreach( int num in countList )
+        foreach( int count in countList )
         {
-            if ( num > 0 )
+            if ( count > 0 )
                 retNum++;
         }
         return retNum;

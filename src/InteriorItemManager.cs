@@ -686,8 +686,8 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 								completeItemList.Add(itemData2);
 
 								Debug.Log(completeItemList.Count);
-								foreach(InteriorItemData iiii in completeItemList) {
-								    Debug.Log(iiii.itemSpot +"/"+ iiii.itemType);
+								foreach(InteriorItemData itemData in completeItemList) {
+								    Debug.Log(itemData.itemSpot +"/"+ itemData.itemType);
 								}
 								
 								if (CheckTokushuKaburi(completeItemList) == false) {
