@@ -147,16 +147,14 @@ public class DataCreateManager : SingletonMonoBehaviour<DataCreateManager>
         // changes which image each character gets.
         int fileNumber = (int)type + 1;
         var imagePath = "Textures/Character_Trademark/T_C" + fileNumber;
-        var sprite = Resources.Load<Sprite> (imagePath);
-        return sprite;
+        return Resources.Load<Sprite> (imagePath);
     }
     public Sprite GetCharacterChainImage( TypeOfCharacter type )
     {
         // Same 1-based numbering as the trademark images, under a separate folder and prefix.
         int fileNumber = (int)type + 1;
         var imagePath = "Textures/Character_Chain/C_C" + fileNumber;
-        var sprite = Resources.Load<Sprite> (imagePath);
-        return sprite;
+        return Resources.Load<Sprite> (imagePath);
     }
     /// <summary>
     /// Returns the character's rarity from 1 to 5. Any character not listed, including newly added
