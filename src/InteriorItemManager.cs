@@ -49,7 +49,7 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 			// Builds 40 entries: the type changes every 4 indices and the spot is i % 4. For
 			// example, i = 13 gives BlueBlack (12..15) at spot 1. Every type therefore appears
 			// exactly once at each of the 4 spots, and the lookups below rely on that layout.
-			for (int i = 0; i < 40; i++) {
+			for (int i = 0; i < ConstManager.interiorItemListCount; i++) {
 				TypeOfInteriorItem typeItem = TypeOfInteriorItem.Colorful;
 				if (i >= 4 && i < 8) {
 					typeItem = TypeOfInteriorItem.Jiba;
@@ -116,7 +116,7 @@ public class InteriorItemManager : SingletonMonoBehaviour<InteriorItemManager> {
 
 				// Replaces the unowned placeholder for the same spot and type. The 40-entry layout
 				// above guarantees exactly one match.
-				for (int j = 0; j < 40; j++) {
+				for (int j = 0; j < ConstManager.interiorItemListCount; j++) {
 					if (itemList[j].itemSpot == typeSpot && itemList[j].itemType == typeItem) {
 						itemList[j] = item;
 						break;
