@@ -204,8 +204,8 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 	
 	public int CurrentKatanaCount() {
 		int count = 0;
-		foreach(var flag in currentKatanaElement.katanaExistList) {
-			if(flag) {
+		foreach(var exists in currentKatanaElement.katanaExistList) {
+			if(exists) {
 				count++;
 			}
 		}

@@ -144,14 +144,14 @@ public class NinmuViewController : MonoBehaviour
             List<NinmuData> incompleteNinmuList = new List<NinmuData>();
             // Holds daily tasks whose reward was already collected; they are added at the end and
             // shown with a done mark.
-            List<NinmuData> allNinmuList = new List<NinmuData>();
+            List<NinmuData> rewardedNinmuList = new List<NinmuData>();
 
             //完了していないものが終わっているかそうでないかで分ける
             foreach(NinmuData ninmuData in ninmuList)
             {
                 if(ninmuData.didGetReward)
                 {
-                    allNinmuList.Add(ninmuData);
+                    rewardedNinmuList.Add(ninmuData);
                 }
                 else
                 {
@@ -169,7 +169,7 @@ public class NinmuViewController : MonoBehaviour
             //それぞれを任務のタイプ順に並び替える
             incompleteNinmuList.Sort( (NinmuData a, NinmuData b) => { return a.typeOfNinmu - b.typeOfNinmu; } );
             completeNinmuList.Sort( (NinmuData a, NinmuData b) => { return a.typeOfNinmu - b.typeOfNinmu; } );
-            allNinmuList.Sort( (NinmuData a, NinmuData b) => { return a.typeOfNinmu - b.typeOfNinmu; } );
+            rewardedNinmuList.Sort( (NinmuData a, NinmuData b) => { return a.typeOfNinmu - b.typeOfNinmu; } );
 
             //終わっていない任務リストの先頭から終わった任務リストを挿入する形に結合する
             foreach(NinmuData ninmu in completeNinmuList)
@@ -177,8 +177,8 @@ public class NinmuViewController : MonoBehaviour
                 incompleteNinmuList.Insert(0, ninmu);
             }
 
-            //allNinmuListを末尾に足して、ninmuListを完成させる
-            foreach(NinmuData ninmu in allNinmuList)
+            //rewardedNinmuListを末尾に足して、ninmuListを完成させる
+            foreach(NinmuData ninmu in rewardedNinmuList)
             {
                 incompleteNinmuList.Add(ninmu);
             }

@@ -180,11 +180,11 @@ public class UchikoSystem : MonoBehaviour {
 			audioSource.PlayOneShot(bonAudioClip);
 		}
 		// Android spawns fewer smoke clouds, and fever spawns fewer than normal play.
-		int num = isFever ? 2 : 10;
+		int smokeCount = isFever ? 2 : 10;
 		if(Application.platform == RuntimePlatform.Android) {
-			num = isFever ? 1 : 3;
+			smokeCount = isFever ? 1 : 3;
 		}
-		for(int i = 0; i < num; i++) {
+		for(int i = 0; i < smokeCount; i++) {
 			GameObject smokeObj = (GameObject)Instantiate(this.smokeEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 			
 			smokeObj.transform.SetParent(this.transform, false);
