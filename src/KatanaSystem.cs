@@ -41,7 +41,7 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 			// Offline growth is one sword per 15 seconds away, capped at 15. For example, 100
 			// seconds gives round(6.67) = 7 swords.
 			double dTime = (SingletonMonoBehaviour<DateTimeManager>.Instance.CurrentDateTime() - currentKatanaElement.lastUpdateTime).TotalSeconds;
-			int katanaCount = Mathf.Min(15, Mathf.RoundToInt((float)dTime / 15));
+			int katanaCount = Mathf.Min(ConstManager.katanaMaxDisplayCount, Mathf.RoundToInt((float)dTime / ConstManager.katanaGenerateInterval));
 			for(int i = 0; i < katanaCount; i++) {
 				int addIndex = IndexOfAddKatana();
 				if(addIndex != -1) {
@@ -57,7 +57,7 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 			// player starts with a full screen.
 			KatanaElement kElement = new KatanaElement();
 			List<bool> katanaExistList = new List<bool>();
-			for(int i = 0; i < 15; i++) {
+			for(int i = 0; i < ConstManager.katanaMaxDisplayCount; i++) {
 				katanaExistList.Add(false);
 			}
 			kElement.katanaExistList = katanaExistList;
@@ -94,7 +94,7 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 		saveDataPlayTime = SingletonMonoBehaviour<SaveDataManager>.Instance.LoadPlayTimeData();
 		
 		displayKatanas = new List<Katana>();
-		for(int i = 0; i < 15; i++) {
+		for(int i = 0; i < ConstManager.katanaMaxDisplayCount; i++) {
 			displayKatanas.Add(null);
 		}
 		LoadData();
@@ -124,7 +124,7 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 			// about every 15 seconds. If a tick skips that exact second, no sword is added that
 			// time. The update time moves on even when every slot is full, so time in play is
 			// never counted as time away.
-			if(currentPlayTime % 15 == 0) {
+			if(currentPlayTime % ConstManager.katanaGenerateInterval == 0) {
 				int addIndex = IndexOfAddKatana();
 				if(addIndex != -1) {
 					AddKatanaWithIndex(addIndex);
@@ -136,7 +136,7 @@ public class KatanaSystem : SingletonMonoBehaviour<KatanaSystem> {
 	
 	private void AddKatanaWithIndex(int addIndex) {
 		// Only slots 0–14 exist. Calls with -1 are filtered out by the callers.
-		if(addIndex >= 15) {
+		if(addIndex >= ConstManager.katanaMaxDisplayCount) {
 			return;
 		}
 		// A slot that already holds a sword is left alone, which makes repeated loads idempotent.
