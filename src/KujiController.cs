@@ -41,17 +41,16 @@ public class KujiController : MonoBehaviour
                 AdditionalUIManager.Instance.HideAdditionalUI();
             });
 
-        kujiAlert.kujiPrice.text = String.Format("{0:#,0}", 50000);
+        kujiAlert.kujiPrice.text = String.Format("{0:#,0}", ConstManager.kujiPrice);
     }
 
     /// <summary>
-    /// Tries one draw at the fixed 50000-coin price shown in ShowKujiAlert; the two values must be
-    /// changed together.
+    /// Tries one draw at ConstManager.kujiPrice, the price shown in ShowKujiAlert.
     /// </summary>
     private void DoGacha()
     {
         //くじの金額分のコインが足りない場合
-        if(CoinSystemManager.Instance.coinData.currentCoin < 50000)
+        if(CoinSystemManager.Instance.coinData.currentCoin < ConstManager.kujiPrice)
         {
             Destroy(kujiAlertObj);
 
@@ -77,7 +76,7 @@ public class KujiController : MonoBehaviour
             if(resultItem != null)
             {
                 //くじの金額分くらいコインを消費する
-                CoinSystemManager.Instance.ChangeHaveCoinWithSaveData(-50000, true);
+                CoinSystemManager.Instance.ChangeHaveCoinWithSaveData(-ConstManager.kujiPrice, true);
 
                 //所持室内品にくじの結果を登録する
                 InteriorItemManager.Instance.AddGetCountForInteriorItem(resultItem);
@@ -144,7 +143,7 @@ public class KujiController : MonoBehaviour
         FileStream stream = new FileStream("Assets/GachaTest.txt", FileMode.Create, FileAccess.Write);
         StreamWriter writer = new StreamWriter(stream);
         // Uses itemList[0..39] with no check, so a list shorter than 40 throws here.
-        for(int j = 0; j < 40; j++)
+        for(int j = 0; j < ConstManager.interiorItemListCount; j++)
         {
             InteriorItemData data = itemList[j];
             writer.Write("\n" + data.itemType + "/" + data.itemSpot + " = GetCount -> " + data.getCount);
@@ -162,7 +161,7 @@ public class KujiController : MonoBehaviour
     {
         List<InteriorItemData> interiorItemList = InteriorItemManager.Instance.InteriorItemList;
         
-        if(interiorItemList.Count != 40)
+        if(interiorItemList.Count != ConstManager.interiorItemListCount)
         {
             Debug.Log("interiorItemList.Count != 40");
             return null;
@@ -173,9 +172,9 @@ public class KujiController : MonoBehaviour
         for(int i = 0; i < interiorItemList.Count; i++)
         {
             InteriorItemData data = interiorItemList[i];
-            if (data.getCount < 11)
+            if (data.getCount < ConstManager.interiorItemMaxGetCount)
             {
-                int necessaryCount = 11 - data.getCount;
+                int necessaryCount = ConstManager.interiorItemMaxGetCount - data.getCount;
 
                 // A type not listed in the switch keeps weight 0 and never enters the pool, even
                 // when it is not yet collected.
