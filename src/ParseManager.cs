@@ -257,7 +257,7 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 				}
 				// Exactly 30 rows are required; any other count is passed on as null, the same
 				// signal used for a failed query.
-				if (wordsList.Count == 30) {
+				if (wordsList.Count == ConstManager.charaListCount) {
 					handler(wordsList);
 				} else {
 					handler(null);
