@@ -42,8 +42,8 @@ public class GachaCanvasController : SingletonMonoBehaviour<GachaCanvasControlle
 
 		// Screens taller than about 1.52 height-to-width use a 1280 wide reference; wider ones use
 		// 1515.
-		float d = (float)Screen.height / (float)Screen.width;
-		if (d > 1.52f) {
+		float heightToWidth = (float)Screen.height / (float)Screen.width;
+		if (heightToWidth > 1.52f) {
 			mainCanvasScaler.referenceResolution = new Vector2 (1280f, 2272f);
 			backgroundRectTransform.sizeDelta = new Vector2 (1280f, 2272f);
 		} else {

@@ -39,12 +39,12 @@ public class ScrollFusumaController : ScrollInteriorItem
 
         for (var i = 0; i < fusumaList.Count; i++)
         {
-            var obj = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            obj.transform.SetParent(scrollContent.transform, false);
+            var rowObject = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            rowObject.transform.SetParent(scrollContent.transform, false);
 
             InteriorItemData interiorItemData = fusumaList[i];
 
-            var row = obj.GetComponent<RowOfInteriorItem>();
+            var row = rowObject.GetComponent<RowOfInteriorItem>();
             // Sprites are matched to items by index, so the resource folder must hold at least as
             // many sprites as the list has items, in the same order.
             row.itemImage.sprite = sprites[i];
@@ -54,7 +54,7 @@ public class ScrollFusumaController : ScrollInteriorItem
             // Each extra copy beyond the first adds 10%. Example: getCount 3 gives "20%".
             row.boostText.text = ((interiorItemData.getCount - 1) * 10).ToString() + "%";
 
-            rows.Add(obj);
+            rows.Add(rowObject);
         }
     }
 

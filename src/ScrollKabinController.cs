@@ -47,12 +47,12 @@ public class ScrollKabinController : ScrollInteriorItem
 
         for (var i = 0; i < kabinList.Count; i++)
         {
-            var obj = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            obj.transform.SetParent(scrollContent.transform, false);
+            var rowObject = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            rowObject.transform.SetParent(scrollContent.transform, false);
 
             InteriorItemData interiorItemData = kabinList[i];
 
-            var row = obj.GetComponent<RowOfInteriorItem>();
+            var row = rowObject.GetComponent<RowOfInteriorItem>();
             // Sprite order must match the item list order, and there must be at least one sprite
             // per item.
             row.itemImage.sprite = sprites[i];
@@ -65,7 +65,7 @@ public class ScrollKabinController : ScrollInteriorItem
             row.boostText.text = ((interiorItemData.getCount - 1) * 10).ToString() + "%";
 
 
-            rows.Add(obj);
+            rows.Add(rowObject);
         }
     }
 

@@ -33,12 +33,12 @@ public class ScrollKakejikuController : ScrollInteriorItem
 
         for (var i = 0; i < kakejikuList.Count; i++)
         {
-            var obj = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            obj.transform.SetParent(scrollContent.transform, false);
+            var rowObject = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            rowObject.transform.SetParent(scrollContent.transform, false);
 
             InteriorItemData interiorItemData = kakejikuList[i];
 
-            var row = obj.GetComponent<RowOfInteriorItem>();
+            var row = rowObject.GetComponent<RowOfInteriorItem>();
             // Sprites and items are paired by index, so the two must stay in the same order and
             // count.
             row.itemImage.sprite = sprites[i];
@@ -48,7 +48,7 @@ public class ScrollKakejikuController : ScrollInteriorItem
             // Bonus is 10% for each copy beyond the first.
             row.boostText.text = ((interiorItemData.getCount - 1) * 10).ToString() + "%";
 
-            rows.Add(obj);
+            rows.Add(rowObject);
         }
     }
 

@@ -33,12 +33,12 @@ public class ScrollTsuboController : ScrollInteriorItem
 
         for (var i = 0; i < tsuboList.Count; i++)
         {
-            var obj = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            obj.transform.SetParent(scrollContent.transform, false);
+            var rowObject = (GameObject)Instantiate(rowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            rowObject.transform.SetParent(scrollContent.transform, false);
 
             InteriorItemData interiorItemData = tsuboList[i];
 
-            var row = obj.GetComponent<RowOfInteriorItem>();
+            var row = rowObject.GetComponent<RowOfInteriorItem>();
             // Sprites are taken by index, so the sprite count must be at least the number of
             // items.
             row.itemImage.sprite = sprites[i];
@@ -48,7 +48,7 @@ public class ScrollTsuboController : ScrollInteriorItem
             // Bonus is (copies minus 1) times 10%; getCount 4 gives "30%".
             row.boostText.text = ((interiorItemData.getCount - 1) * 10).ToString() + "%";
 
-            rows.Add(obj);
+            rows.Add(rowObject);
         }
     }
 
