@@ -58,9 +58,7 @@ public class CachingLoadExample : MonoBehaviour
                 
                 if(tx2D != null)
                 {
-                    Sprite sprite = Sprite.Create(tx2D, new Rect(0f,0f,512f,512f), new Vector2(0.5f, 0.5f));
-
-                    image.sprite = sprite;
+                    image.sprite = Sprite.Create(tx2D, new Rect(0f,0f,512f,512f), new Vector2(0.5f, 0.5f));
                 }
             }
            else

@@ -50,15 +50,13 @@ public class DummyAdController : SingletonMonoBehaviour<DummyAdController>
         {
             float ImageAbout = 50f * Screen.width / 320f;
             //高さの画像比がCanvasの基準高さに比例するよう計算
-            float heightRate = SingletonMonoBehaviour<CanvasController>.Instance.MainCanvasScaler.referenceResolution.y * ImageAbout / Screen.height;
-            return heightRate;
+            return SingletonMonoBehaviour<CanvasController>.Instance.MainCanvasScaler.referenceResolution.y * ImageAbout / Screen.height;
         }
         else
         {
             float ImageAbout = 50;
             //高さの画像比がCanvasの基準高さに比例するよう計算
-            float heightRate = SingletonMonoBehaviour<CanvasController>.Instance.MainCanvasScaler.referenceResolution.y * ImageAbout / Screen.height;
-            return heightRate;
+            return SingletonMonoBehaviour<CanvasController>.Instance.MainCanvasScaler.referenceResolution.y * ImageAbout / Screen.height;
         }
     }
 }

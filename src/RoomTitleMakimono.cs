@@ -24,9 +24,8 @@ public class RoomTitleMakimono : MonoBehaviour
 		if(!this.roomTitle) {
 			return;
 		}
-		TypeOfRoom t = SingletonMonoBehaviour<RoomTitleManager>.Instance.CurrentRoomType;
-		string title = SingletonMonoBehaviour<DataCreateManager>.Instance.GetRoomTitleText(t);
-		roomTitle.text = title;
+		TypeOfRoom roomType = SingletonMonoBehaviour<RoomTitleManager>.Instance.CurrentRoomType;
+		roomTitle.text = SingletonMonoBehaviour<DataCreateManager>.Instance.GetRoomTitleText(roomType);
 		int boostPercentOfRoomItem = SingletonMonoBehaviour<InteriorItemManager>.Instance.GetBoostPercentRoomItem();
 		// The boost label shows only for a positive percentage, for example "+15%".
 		if(boostPercentOfRoomItem > 0) {
