@@ -129,9 +129,9 @@ public class DailyDataManager : SingletonMonoBehaviour<DailyDataManager>
         }
         if (checkNinmu == null) return;
 
-        int roopCount = CDailyData.ninmuList.IndexOf(checkNinmu);
-        CDailyData.ninmuList[roopCount].currentCount++;
-        CDailyData.ninmuList[roopCount].didComplete = true;
+        int index = CDailyData.ninmuList.IndexOf(checkNinmu);
+        CDailyData.ninmuList[index].currentCount++;
+        CDailyData.ninmuList[index].didComplete = true;
 
         CheckOnBadgeNinmu();
     }
@@ -153,23 +153,23 @@ public class DailyDataManager : SingletonMonoBehaviour<DailyDataManager>
         }
         if (checkNinmu == null) return;
 
-        int roopCount = CDailyData.ninmuList.IndexOf(checkNinmu);
+        int index = CDailyData.ninmuList.IndexOf(checkNinmu);
         // DailyLogin and ShareTwitter have no case here, so their currentCount is not touched.
         switch (aTypeOfNinmu)
         {
             case TypeOfNinmu.Ponpon:
-                CDailyData.ninmuList[roopCount].currentCount = CDailyData.ponponCount; break;
+                CDailyData.ninmuList[index].currentCount = CDailyData.ponponCount; break;
             case TypeOfNinmu.GetCoin:
-                CDailyData.ninmuList[roopCount].currentCount = CDailyData.getCoinCount; break;
+                CDailyData.ninmuList[index].currentCount = CDailyData.getCoinCount; break;
             case TypeOfNinmu.PlayKuji:
-                CDailyData.ninmuList[roopCount].currentCount = CDailyData.kujiCount; break;
+                CDailyData.ninmuList[index].currentCount = CDailyData.kujiCount; break;
             case TypeOfNinmu.Fever:
-                CDailyData.ninmuList[roopCount].currentCount = CDailyData.feverCount; break;
+                CDailyData.ninmuList[index].currentCount = CDailyData.feverCount; break;
         }
         // Completion is sticky; didComplete is never cleared for the day.
-        if (CDailyData.ninmuList[roopCount].currentCount >= checkNinmu.requiredCount)
+        if (CDailyData.ninmuList[index].currentCount >= checkNinmu.requiredCount)
         {
-            CDailyData.ninmuList[roopCount].didComplete = true;
+            CDailyData.ninmuList[index].didComplete = true;
         }
         CheckOnBadgeNinmu();
     }
@@ -191,14 +191,14 @@ public class DailyDataManager : SingletonMonoBehaviour<DailyDataManager>
         }
         if (checkNinmu == null) return 0;
 
-        int roopCount = CDailyData.ninmuList.IndexOf(checkNinmu);
-        CDailyData.ninmuList[roopCount].didGetReward = true;
+        int index = CDailyData.ninmuList.IndexOf(checkNinmu);
+        CDailyData.ninmuList[index].didGetReward = true;
         CheckOnBadgeNinmu();
         // Saved right away, so a claimed reward cannot be claimed again after a crash.
         SaveData();
         // Reward is difficulty × 500. For example, DailyLogin (20) pays 10000, ShareTwitter (60)
         // pays 30000, and a difficulty-4 task pays 2000.
-        return (CDailyData.ninmuList[roopCount].difficulty * 500);
+        return (CDailyData.ninmuList[index].difficulty * 500);
     }
 
     void CheckOnBadgeNinmu()
@@ -419,9 +419,9 @@ public class DailyDataManager : SingletonMonoBehaviour<DailyDataManager>
     void TestLog()
     {
         Debug.Log("Day = " + CDailyData.dayStr + "/NinmuListCount = " + CDailyData.ninmuList.Count + "/PonponCount = " + CDailyData.ponponCount + "/GetCoinCount = " + CDailyData.getCoinCount + "/KujiCount = " + CDailyData.kujiCount + "/FeverCount = " + CDailyData.feverCount);
-        foreach (NinmuData i in CDailyData.ninmuList)
+        foreach (NinmuData ninmu in CDailyData.ninmuList)
         {
-            Debug.Log(i.typeOfNinmu + " / currentCount = " + i.currentCount + " / requiredCount = " + i.requiredCount + " / difficulty = " + i.difficulty);
+            Debug.Log(ninmu.typeOfNinmu + " / currentCount = " + ninmu.currentCount + " / requiredCount = " + ninmu.requiredCount + " / difficulty = " + ninmu.difficulty);
         }
     }
 }

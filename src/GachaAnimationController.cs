@@ -461,31 +461,31 @@ public class GachaAnimationController : MonoBehaviour {
 	private void TweenOnNonSelectedBambooUpdateCallBack (float v) {
 		switch (selectedBamboo) {
 		case TypeOfBamboo.Normal:
-			Color col = bambooSilver.color;
-			col.a = v / 255;
-			bambooSilver.color = col;
-			bambooGold.color = col;
+			Color silverGoldColor = bambooSilver.color;
+			silverGoldColor.a = v / 255;
+			bambooSilver.color = silverGoldColor;
+			bambooGold.color = silverGoldColor;
 
-			maskBambooSilver.GetComponent<Image> ().color = col;
-			maskBambooGold.GetComponent<Image> ().color = col;
+			maskBambooSilver.GetComponent<Image> ().color = silverGoldColor;
+			maskBambooGold.GetComponent<Image> ().color = silverGoldColor;
 			break;
 		case TypeOfBamboo.Silver:
-			Color col2 = bambooNormal.color;
-			col2.a = v / 255;
-			bambooNormal.color = col2;
-			bambooGold.color = col2;
+			Color normalGoldColor = bambooNormal.color;
+			normalGoldColor.a = v / 255;
+			bambooNormal.color = normalGoldColor;
+			bambooGold.color = normalGoldColor;
 
-			maskBambooNormal.GetComponent<Image> ().color = col2;
-			maskBambooGold.GetComponent<Image> ().color = col2;
+			maskBambooNormal.GetComponent<Image> ().color = normalGoldColor;
+			maskBambooGold.GetComponent<Image> ().color = normalGoldColor;
 			break;
 		case TypeOfBamboo.Gold:
-			Color col3 = bambooNormal.color;
-			col3.a = v / 255;
-			bambooNormal.color = col3;
-			bambooSilver.color = col3;
+			Color normalSilverColor = bambooNormal.color;
+			normalSilverColor.a = v / 255;
+			bambooNormal.color = normalSilverColor;
+			bambooSilver.color = normalSilverColor;
 
-			maskBambooNormal.GetComponent<Image> ().color = col3;
-			maskBambooSilver.GetComponent<Image> ().color = col3;
+			maskBambooNormal.GetComponent<Image> ().color = normalSilverColor;
+			maskBambooSilver.GetComponent<Image> ().color = normalSilverColor;
 			break;
 		}
 	}
@@ -493,19 +493,19 @@ public class GachaAnimationController : MonoBehaviour {
 	private void TweenOnSelectedBambooUpdateCallBack (float v) {
 		switch (selectedBamboo) {
 		case TypeOfBamboo.Normal:
-			Color col = bambooNormal.color;
-			col.a = v / 255;
-			maskBambooNormal.GetComponent<Image> ().color = col;
+			Color normalColor = bambooNormal.color;
+			normalColor.a = v / 255;
+			maskBambooNormal.GetComponent<Image> ().color = normalColor;
 			break;
 		case TypeOfBamboo.Silver:
-			Color col2 = bambooSilver.color;
-			col2.a = v / 255;
-			maskBambooSilver.GetComponent<Image> ().color = col2;
+			Color silverColor = bambooSilver.color;
+			silverColor.a = v / 255;
+			maskBambooSilver.GetComponent<Image> ().color = silverColor;
 			break;
 		case TypeOfBamboo.Gold:
-			Color col3 = bambooGold.color;
-			col3.a = v / 255;
-			maskBambooGold.GetComponent<Image> ().color = col3;
+			Color goldColor = bambooGold.color;
+			goldColor.a = v / 255;
+			maskBambooGold.GetComponent<Image> ().color = goldColor;
 			break;
 		}
 	}

@@ -445,7 +445,7 @@ public class NinmuDataManager : SingletonMonoBehaviour<NinmuDataManager> {
 
 		NinmuData completeNinmuData = PrimaryNinmuList[index];
 
-		int rewardAmount = completeNinmuData.difficulty;
+		int difficulty = completeNinmuData.difficulty;
 
 		PrimaryNinmuList[index].didGetReward = true;
 
@@ -470,7 +470,7 @@ public class NinmuDataManager : SingletonMonoBehaviour<NinmuDataManager> {
 		// The payout is difficulty times 500. For example, difficulty 4 pays 2000 coins and
 		// difficulty 100 pays 50000. The method returns 0 when no unclaimed entry of this type
 		// exists.
-		return rewardAmount * 500;
+		return difficulty * 500;
 	}
 
 	/// <summary>
@@ -976,8 +976,8 @@ public class NinmuDataManager : SingletonMonoBehaviour<NinmuDataManager> {
 		NinmuData playKujiNinmu = new NinmuData(TypeOfNinmu.PlayKuji, 0, 3, 6, false, false);
 		newPrimaryNinmuList.Add(playKujiNinmu);
 
-		NinmuData playFeverCount = new NinmuData(TypeOfNinmu.Fever, 0, 5, 6, false, false);
-		newPrimaryNinmuList.Add(playFeverCount);
+		NinmuData feverNinmu = new NinmuData(TypeOfNinmu.Fever, 0, 5, 6, false, false);
+		newPrimaryNinmuList.Add(feverNinmu);
 
 		NinmuData interiorKindNinmu = new NinmuData(TypeOfNinmu.InteriorKind, 0, 5, 6, false, false);
 		newPrimaryNinmuList.Add(interiorKindNinmu);

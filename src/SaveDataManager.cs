@@ -192,8 +192,8 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
 					// The saved list length must stay in step with this count.
 					for (int i = 0; i < 40; ++i)
 					{
-						InteriorItemData saveElement = new InteriorItemData((TypeOfInteriorSpot)loadPlaceList[i], (TypeOfInteriorItem)loadTypeList[i], loadGetCountList[i], loadIsSettingList[i]);
-						retList.Add(saveElement);
+						InteriorItemData element = new InteriorItemData((TypeOfInteriorSpot)loadPlaceList[i], (TypeOfInteriorItem)loadTypeList[i], loadGetCountList[i], loadIsSettingList[i]);
+						retList.Add(element);
 					}
 					return retList;
 				}
@@ -346,8 +346,8 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
 						// and int.Parse on it throws, so a room saved with an empty count list
 						// cannot be loaded.
 						string[] strArray = loadCharaCountList[i].Split(',');
-						int[] strValues = Array.ConvertAll(strArray, value => int.Parse(value));
-						List<int> charaCount = new List<int>(strValues);
+						int[] counts = Array.ConvertAll(strArray, value => int.Parse(value));
+						List<int> charaCount = new List<int>(counts);
 
 						RoomData data = new RoomData(loadDidUsedList[i], loadDidCheckedList[i], loadPonponCountList[i], loadGetCoinCountList[i], charaCount);
 						loadElement.Add(data);
@@ -800,17 +800,17 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
 
 			if (version.Equals("1.0"))
 			{
-				List<bool> Datalist = ES2.LoadList<bool>(TAGNAME_KATANA_EXISTLIST);
-				string UpdateTimeStr = ES2.Load<string>(TAGNAME_KATANA_UPDATETIME);
+				List<bool> loadExistList = ES2.LoadList<bool>(TAGNAME_KATANA_EXISTLIST);
+				string loadUpdateTimeStr = ES2.Load<string>(TAGNAME_KATANA_UPDATETIME);
 
 				// Both the presence list and the update time are needed; a null from either makes
 				// the load return null.
-				if (Datalist != null && UpdateTimeStr != null)
+				if (loadExistList != null && loadUpdateTimeStr != null)
 				{
 					// The time is kept as the string form of DateTime.ToBinary, which preserves
 					// the DateTime kind. It must be read back with Convert.ToInt64 and FromBinary;
 					// a plain date parse would not accept it.
-					return new KatanaElement { katanaExistList = Datalist, lastUpdateTime = System.DateTime.FromBinary(System.Convert.ToInt64(UpdateTimeStr))};
+					return new KatanaElement { katanaExistList = loadExistList, lastUpdateTime = System.DateTime.FromBinary(System.Convert.ToInt64(loadUpdateTimeStr))};
 				}
 			}
 		}
