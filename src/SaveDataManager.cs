@@ -190,7 +190,7 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
 					// Exactly 40 entries are rebuilt whatever was saved, so a file written from a
 					// list shorter than 40 throws on indexing, and entries past 40 are dropped.
 					// The saved list length must stay in step with this count.
-					for (int i = 0; i < 40; ++i)
+					for (int i = 0; i < ConstManager.interiorItemListCount; ++i)
 					{
 						InteriorItemData element = new InteriorItemData((TypeOfInteriorSpot)loadPlaceList[i], (TypeOfInteriorItem)loadTypeList[i], loadGetCountList[i], loadIsSettingList[i]);
 						retList.Add(element);
@@ -339,7 +339,7 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
 					// Exactly 100 rooms are rebuilt whatever was saved, so the saved room list
 					// must hold at least 100 entries or indexing throws; entries past 100 are
 					// ignored.
-					for (int i = 0; i < 100; ++i)
+					for (int i = 0; i < ConstManager.roomListCount; ++i)
 					{
 						// Each room's character counts come back from one comma-joined string, so
 						// "3,0,12" becomes [3, 0, 12]. An empty string splits to one empty piece,
