@@ -50,7 +50,7 @@ public class GrossPlayDataManager: SingletonMonoBehaviour<GrossPlayDataManager>
             Guid cGuid = Guid.NewGuid (); // UserIDに重複がないように
 
 
-            string s = cGuid.ToString ();
+            string userID = cGuid.ToString ();
 
             //なかったら　quid(id)をとってきて初期データのゼロほうりこむ
             List<string> aLoginDayList = new List<string>();
@@ -65,7 +65,7 @@ public class GrossPlayDataManager: SingletonMonoBehaviour<GrossPlayDataManager>
 
             // The fresh data is saved at once so the new user ID is kept even if the app stops
             // before the first pause.
-            GrossPlayData aFirstData = new GrossPlayData (s, aLoginDayList, 0, 0, 0, 0, 0,0, aCharacterCount);
+            GrossPlayData aFirstData = new GrossPlayData (userID, aLoginDayList, 0, 0, 0, 0, 0,0, aCharacterCount);
             cGrossPlayData = aFirstData;
             //つくったらすぐ保存
             SaveData ();
@@ -133,18 +133,18 @@ public class GrossPlayDataManager: SingletonMonoBehaviour<GrossPlayDataManager>
 
     public void AddGrossPlayKujiCount(InteriorItem gachaItem){
         CGrossPlayData.gPlayKujiCount += 1;
-        int ninmuLoopRaw = 100;
+        int ninmuBase = 100;
         if(gachaItem.itemSpot ==TypeOfInteriorSpot.Tsubo){
-            ninmuLoopRaw = 125;
+            ninmuBase = 125;
         }else if(gachaItem.itemSpot ==TypeOfInteriorSpot.Fusuma){
-            ninmuLoopRaw = 150;
+            ninmuBase = 150;
         }else if(gachaItem.itemSpot ==TypeOfInteriorSpot.Kabin){
-            ninmuLoopRaw = 175;
+            ninmuBase = 175;
         }
 
         // Mission IDs are a base for the spot plus the item type: Fusuma with item type 3 checks
         // mission 153, and any other spot uses base 100.
-        TypeOfNinmu tmpNinmu = (TypeOfNinmu)(ninmuLoopRaw + (int)gachaItem.itemType);
+        TypeOfNinmu tmpNinmu = (TypeOfNinmu)(ninmuBase + (int)gachaItem.itemType);
 
         SingletonMonoBehaviour<NinmuDataManager>.Instance.CheckCompleteNinmuList(TypeOfNinmu.PlayKuji);
         SingletonMonoBehaviour<NinmuDataManager>.Instance.CheckCompleteNinmuList(TypeOfNinmu.InteriorKind);

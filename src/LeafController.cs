@@ -57,8 +57,8 @@ public class LeafController : MonoBehaviour {
 
 	// シーン上の２D物体を選択
 	void OnGetInput(Vector2 inputPos) {
-		Vector3 me = Camera.main.ScreenToWorldPoint(inputPos);
-		Collider2D col2d = Physics2D.OverlapPoint(me);
+		Vector3 worldPoint = Camera.main.ScreenToWorldPoint(inputPos);
+		Collider2D col2d = Physics2D.OverlapPoint(worldPoint);
 		if (col2d == null) {
 			return;
 		}

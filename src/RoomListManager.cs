@@ -55,7 +55,7 @@ public class RoomListManager : SingletonMonoBehaviour <RoomListManager> {
 		} else {
 			// With no saved data, the list is built with 100 rooms, each given 30 zeroed character
 			// counters.
-			List<RoomData>	roomList2		= new List<RoomData>();
+			List<RoomData>	newRoomList		= new List<RoomData>();
 			List<int>		emptyCharaList	= new List<int>();
 			for (int i = 0; i < 30; i++) {
 				emptyCharaList.Add(0);
@@ -68,9 +68,9 @@ public class RoomListManager : SingletonMonoBehaviour <RoomListManager> {
 					0,
 					new List<int>(emptyCharaList)
 				);
-				roomList2.Add(roomData);
+				newRoomList.Add(roomData);
 			}
-			roomDataList = roomList2;
+			roomDataList = newRoomList;
 		}
 	}
 

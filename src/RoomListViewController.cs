@@ -56,10 +56,10 @@ public class RoomListViewController : MonoBehaviour
 
         for (var i = 0; i < roomDataList.Count; i++)
         {
-            var obj = (GameObject)Instantiate(roomListRowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            obj.transform.SetParent(scrollContent.transform, false);
+            var rowObj = (GameObject)Instantiate(roomListRowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            rowObj.transform.SetParent(scrollContent.transform, false);
 
-            var row = obj.GetComponent<RoomListRow>();
+            var row = rowObj.GetComponent<RoomListRow>();
 
             // Room i is cast straight to TypeOfRoom, so RoomDataList must be ordered to match the
             // enum values.
@@ -73,11 +73,11 @@ public class RoomListViewController : MonoBehaviour
 
             //免許皆伝アイコン表示非表示
 
-            var isNotOpen = (SingletonMonoBehaviour<DataBaseManager>.Instance.CharacterListInRoom((TypeOfRoom)i).Count == SingletonMonoBehaviour<RoomListManager>.Instance.GetCharacterCountInRoom((TypeOfRoom)i));
+            var isAllFound = (SingletonMonoBehaviour<DataBaseManager>.Instance.CharacterListInRoom((TypeOfRoom)i).Count == SingletonMonoBehaviour<RoomListManager>.Instance.GetCharacterCountInRoom((TypeOfRoom)i));
 
             // Shown when the room's full character list count equals the count returned for that
             // room.
-            row.sumiImage.gameObject.SetActive(isNotOpen);
+            row.sumiImage.gameObject.SetActive(isAllFound);
 
             if (i == (int)roomType) //選択中の部屋
             {

@@ -35,10 +35,10 @@ public class TamateControl : MonoBehaviour
 		{
 				// Total play time is the saved time plus seconds since startup; a box drops on
 				// each multiple of 450, e.g. saved 440 plus 10 gives 450.
-				int performToPlayTime = saveDataPlayTime + Mathf.RoundToInt (Time.time);
+				int totalPlayTime = saveDataPlayTime + Mathf.RoundToInt (Time.time);
 
 				// The null check keeps at most one box on screen at a time.
-				if (performToPlayTime % 450 == 0 && tamate == null) {
+				if (totalPlayTime % 450 == 0 && tamate == null) {
 						//たまて発生 -> たまて + 座布団
 						GameObject tamateGo = Instantiate (tamatePrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
 						tamateGo.transform.SetParent (this.transform, false);
@@ -101,8 +101,8 @@ public class TamateControl : MonoBehaviour
 				}
 			
 				//たまてボンのエフェクト
-				int num = 10;
-				for (int i = 0; i < num; i++) {
+				int smokeCount = 10;
+				for (int i = 0; i < smokeCount; i++) {
 						GameObject go = Instantiate (smokeEffectPrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
 						go.transform.SetParent (transform, false);
 						go.transform.localPosition = new Vector2 (tamate.transform.localPosition.x + UnityEngine.Random.Range (-50f, 50f), tamate.transform.localPosition.y + UnityEngine.Random.Range (-50f, 50f));
