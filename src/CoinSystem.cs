@@ -41,8 +41,7 @@ public class CoinSystemManager : SingletonMonoBehaviour<CoinSystemManager> {
             coinData = aCoinData;
         } else {
             // With no save data yet, play starts with 50000 coins.
-            CoinData coinDataInit = new CoinData(50000);
-            coinData = coinDataInit;
+            coinData = new CoinData(50000);
         }
     }
 

@@ -65,8 +65,7 @@ public class GrossPlayDataManager: SingletonMonoBehaviour<GrossPlayDataManager>
 
             // The fresh data is saved at once so the new user ID is kept even if the app stops
             // before the first pause.
-            GrossPlayData aFirstData = new GrossPlayData (userID, aLoginDayList, 0, 0, 0, 0, 0,0, aCharacterCount);
-            cGrossPlayData = aFirstData;
+            cGrossPlayData = new GrossPlayData (userID, aLoginDayList, 0, 0, 0, 0, 0,0, aCharacterCount);
             //つくったらすぐ保存
             SaveData ();
         }
