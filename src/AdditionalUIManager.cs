@@ -104,7 +104,7 @@ public class AdditionalUIManager : SingletonMonoBehaviour<AdditionalUIManager>
 
             // Pays 20000 coins spread over 20 coin objects from the screen centre, after the alert
             // is gone.
-            CoinSystemManager.Instance.GenerateCoin(20000, 20, Vector2.zero, true);
+            CoinSystemManager.Instance.GenerateCoin(ConstManager.rewardCoinVideoAd, 20, Vector2.zero, true);
         }
         );
 

@@ -46,14 +46,14 @@ public class DataBaseManager : SingletonMonoBehaviour<DataBaseManager>
         characterFreqList = new List<CharacterFreqDatasheet>();
         // Exactly the first 100 rows are used, so the table must hold at least 100 rows. Row
         // order, not RoomID, decides the list index.
-        for(int i = 0; i < 100; i++)
+        for(int i = 0; i < ConstManager.roomListCount; i++)
         {
             CharacterDatasheetClass datasheet = cDatasheetList[i];
             List<float> newList = new List<float>();
 
             // 30 entries per room, one per TypeOfCharacter value 0–29. A value without a switch
             // case gets 0.
-            for(int j = 0; j < 30; j++)
+            for(int j = 0; j < ConstManager.charaListCount; j++)
             {
                 newList.Add(CharacterFrequency(datasheet, (TypeOfCharacter)j));
             }

@@ -56,7 +56,7 @@ public class GrossPlayDataManager: SingletonMonoBehaviour<GrossPlayDataManager>
             List<string> aLoginDayList = new List<string>();
             List<int> aCharacterCount = new List<int>();
             //キャラクターの数30体で初期化.
-            for (int i = 0; i < 30; i++)
+            for (int i = 0; i < ConstManager.charaListCount; i++)
             {
                 // Thirty zeros let AddGrossCharacterCount index by character values 0 to 29; a
                 // higher value throws.

@@ -48,7 +48,7 @@ public class KatanaChoController : MonoBehaviour
         List<int> countList = SingletonMonoBehaviour<GrossPlayDataManager>.Instance.CGrossPlayData.gCharacterCountList;
         // Assumes 30 character types and a count list of at least 30 entries, one per type in enum
         // order.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < ConstManager.charaListCount; i++)
         {
             GameObject rowObj = (GameObject)Instantiate(trademarkRowPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
             rowObj.transform.SetParent(kContent1.transform, false);

@@ -57,10 +57,10 @@ public class RoomListManager : SingletonMonoBehaviour <RoomListManager> {
 			// counters.
 			List<RoomData>	newRoomList		= new List<RoomData>();
 			List<int>		emptyCharaList	= new List<int>();
-			for (int i = 0; i < 30; i++) {
+			for (int i = 0; i < ConstManager.charaListCount; i++) {
 				emptyCharaList.Add(0);
 			}
-			for (int i = 0; i < 100; i++) {
+			for (int i = 0; i < ConstManager.roomListCount; i++) {
 				RoomData	roomData		= new RoomData(
 					false,
 					false,
@@ -159,7 +159,7 @@ public class RoomListManager : SingletonMonoBehaviour <RoomListManager> {
 	public int GetSpecialRoomDidUsedCount () {
 		int foundCount = 0;
 		// Walks the full range of 100, so the saved list must hold at least 100 rooms.
-		for ( int i = 0; i < 100; i++) {
+		for ( int i = 0; i < ConstManager.roomListCount; i++) {
 			if ( i >= SPECIAL_ROOM_START_INDEX ) {
 				if ( roomDataList[i].didUsed ) {
 					foundCount += 1;

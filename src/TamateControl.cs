@@ -38,7 +38,7 @@ public class TamateControl : MonoBehaviour
 				int totalPlayTime = saveDataPlayTime + Mathf.RoundToInt (Time.time);
 
 				// The null check keeps at most one box on screen at a time.
-				if (totalPlayTime % 450 == 0 && tamate == null) {
+				if (totalPlayTime % ConstManager.fallTamateInterval == 0 && tamate == null) {
 						//たまて発生 -> たまて + 座布団
 						GameObject tamateGo = Instantiate (tamatePrefab, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
 						tamateGo.transform.SetParent (this.transform, false);
