@@ -56,10 +56,10 @@ public class RoomListViewController : MonoBehaviour
 
         for (var i = 0; i < roomDataList.Count; i++)
         {
-            var rowObj = (GameObject)Instantiate(roomListRowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-            rowObj.transform.SetParent(scrollContent.transform, false);
+            var rowObject = (GameObject)Instantiate(roomListRowPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            rowObject.transform.SetParent(scrollContent.transform, false);
 
-            var row = rowObj.GetComponent<RoomListRow>();
+            var row = rowObject.GetComponent<RoomListRow>();
 
             // Room i is cast straight to TypeOfRoom, so RoomDataList must be ordered to match the
             // enum values.
