@@ -17,7 +17,7 @@ public class ConstManager  {
 	public const int kujiPrice = 50000;
 
 	//コイン係数
-	public const int coinRatioForFifficulty = 500;
+	public const int coinRatioForDifficulty = 500;
 
 	//紅葉を降らせる間隔(秒)
 	public const int fallFeverLeafInterval = 600;

@@ -198,7 +198,7 @@ public class DailyDataManager : SingletonMonoBehaviour<DailyDataManager>
         SaveData();
         // Reward is difficulty × 500. For example, DailyLogin (20) pays 10000, ShareTwitter (60)
         // pays 30000, and a difficulty-4 task pays 2000.
-        return (CDailyData.ninmuList[index].difficulty * ConstManager.coinRatioForFifficulty);
+        return (CDailyData.ninmuList[index].difficulty * ConstManager.coinRatioForDifficulty);
     }
 
     void CheckOnBadgeNinmu()

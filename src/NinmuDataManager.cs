@@ -470,7 +470,7 @@ public class NinmuDataManager : SingletonMonoBehaviour<NinmuDataManager> {
 		// The payout is difficulty times 500. For example, difficulty 4 pays 2000 coins and
 		// difficulty 100 pays 50000. The method returns 0 when no unclaimed entry of this type
 		// exists.
-		return difficulty * ConstManager.coinRatioForFifficulty;
+		return difficulty * ConstManager.coinRatioForDifficulty;
 	}
 
 	/// <summary>

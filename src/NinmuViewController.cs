@@ -119,7 +119,7 @@ public class NinmuViewController : MonoBehaviour
                     }
                 }
 
-                int amount = ninmuData.difficulty * ConstManager.coinRatioForFifficulty;
+                int amount = ninmuData.difficulty * ConstManager.coinRatioForDifficulty;
                 ninmuRow.amountText.text = DataCreateManager.Instance.CoinHoboString(amount);
 
                 ninmuRow.onDidPushAchivementGetButton += DidPushAchivementGetButtonInRow;
@@ -217,7 +217,7 @@ public class NinmuViewController : MonoBehaviour
                         }
                     }
 
-                    int amount = ninmuData.difficulty * ConstManager.coinRatioForFifficulty;
+                    int amount = ninmuData.difficulty * ConstManager.coinRatioForDifficulty;
                     ninmuRow.amountText.text = DataCreateManager.Instance.CoinHoboString(amount);
                 }
                 else
@@ -232,7 +232,7 @@ public class NinmuViewController : MonoBehaviour
                     ninmuRow.progressText.text = "達成度：" + ninmuData.currentCount.ToString() + "/" + ninmuData.requiredCount.ToString();
                     ninmuRow.progressSlider.value = (float)ninmuData.currentCount / (float)ninmuData.requiredCount;
 
-                    int amount = ninmuData.difficulty * ConstManager.coinRatioForFifficulty;
+                    int amount = ninmuData.difficulty * ConstManager.coinRatioForDifficulty;
                     ninmuRow.amountText.text = DataCreateManager.Instance.CoinHoboString(amount);
                 }
 

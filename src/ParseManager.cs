@@ -90,9 +90,9 @@ public class ParseManager : SingletonMonoBehaviour <ParseManager>{
 				IEnumerable<ParseObject> objects = task.Result;
 				bool	isFindVersion = false;
 				foreach (ParseObject go in objects) {
-					// Only the row whose Version column reads "1.0" is used; the first match wins
-					// because of the break below, and any other rows are ignored.
-					if (go[PARSE_COLUMN_STARTDATA_VERSION].ToString().Equals("1.0")) {
+					// Only the row whose Version column reads gameCurrentVersion ("1.0") is used; the first
+					// match wins because of the break below, and any other rows are ignored.
+					if (go[PARSE_COLUMN_STARTDATA_VERSION].ToString().Equals(ConstManager.gameCurrentVersion)) {
 						isFindVersion = true;
 						// PublishType is stored as text and parsed to an int before the enum cast,
 						// so a non-numeric value throws inside this continuation and no event is
